@@ -1,0 +1,13 @@
+using ChoreoMasterMobile.Core.Model;
+
+#pragma warning disable IDE1006
+#pragma warning restore IDE1006
+
+namespace ChoreoMasterMobile.Core.Interfaces
+{
+	/// <summary>
+	/// Uses the standard sender and event-args pattern, so the sender can be null for static
+	/// sources.
+	/// </summary>
+	public delegate void DancerPositionChangedEventHandler(object sender, DancerPositionChangedEventArgs e);
+}

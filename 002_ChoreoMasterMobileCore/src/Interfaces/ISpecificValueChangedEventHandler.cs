@@ -1,0 +1,12 @@
+#pragma warning disable IDE1006
+#pragma warning restore IDE1006
+
+namespace ChoreoMasterMobile.Core.Interfaces
+{
+    /// <summary>
+    /// Same name and signature as the delegate in Helper.Deprecated; the two are distinct types and
+    /// cannot be assigned to each other.
+    /// </summary>
+    public delegate void SpecificValueChangedEventHandler<TValue>(
+        object sender, SpecificValueChangedEventArgs<TValue> e);
+}
