@@ -62,6 +62,9 @@ namespace ChoreoMasterUpdater {
 						if (File.Exists(updzPath)) {
 							File.Delete(updzPath);
 						}
+						if (File.Exists(updPath)) {
+							File.Delete(updPath);
+						}
 					} catch { }
 					try {
 						if (!File.Exists(exePath)) {
