@@ -109,9 +109,42 @@ namespace ChoreoMasterMobile.Core.Controller
             return dancers;
         }
 
+        /// <summary>
+        /// The "magic block": starting from the spot at coords, spots are added as long as one of
+        /// them is no farther from a spot already taken than the clicked spot is from its nearest
+        /// other spot. No spot at coords selects nobody.
+        /// </summary>
         public IEnumerable<DancerId> Block(Coords coords)
         {
-            return new List<DancerId>();
+            var spots = Choreo.GetCurrentAllDancerPositions()
+                .Where(p => this.FilterByRole(p.Key))
+                .GroupBy(p => p.Value.Coords)
+                .ToList();
+
+            var start = spots.FirstOrDefault(p => p.Key == coords);
+            if (start == null)
+            {
+                return new List<DancerId>();
+            }
+
+            var rest = spots.Where(p => p != start).ToList();
+            var block = new List<IGrouping<Coords, KeyValuePair<DancerId, Position>>> { start };
+            if (rest.Any())
+            {
+                var step = rest.Min(p => p.Key ^ start.Key);
+                bool IsNear(Coords a, Coords b) => (a ^ b) <= step || (a ^ b).DoubleEquals(step);
+
+                var next = rest.Where(p => block.Any(b => IsNear(b.Key, p.Key))).ToList();
+                while (next.Any())
+                {
+                    block.AddRange(next);
+                    rest = rest.Except(next).ToList();
+                    next = rest.Where(p => block.Any(b => IsNear(b.Key, p.Key))).ToList();
+                }
+            }
+
+            return block.SelectMany(p => SelectionMode.ExpandSelection ?
+                p.Select(d => d.Key) : p.First().Key.ToEnumerable());
         }
 
         public IEnumerable<DancerId> InRectangle(Rectangle rectangle)

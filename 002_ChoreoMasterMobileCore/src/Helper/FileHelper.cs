@@ -30,7 +30,7 @@ namespace ChoreoMasterMobile.Core.Helper
         /// <exception cref="ArgumentNullException"></exception>
         /// <exception cref="UriFormatException"></exception>
         /// <exception cref="InvalidOperationException"></exception>
-        public static string MakeRelativePath(string fromPath, string toPath)
+        public static string MakeRelativePath(this string fromPath, string toPath)
         {
             // Only toPath is required; a missing start path is not an error.
             if (string.IsNullOrEmpty(toPath))
@@ -76,16 +76,16 @@ namespace ChoreoMasterMobile.Core.Helper
         /// The absolute path from the relative to the base
         /// </returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static string MakeAbsolutePath(string basePath, string relativePath)
+        public static string MakeAbsolutePath(this string basePath, string relativePath)
         {
             if (string.IsNullOrEmpty(relativePath))
                 throw new ArgumentNullException(nameof(relativePath));
             if (string.IsNullOrEmpty(basePath))
                 return relativePath;
             // The base is taken as a file, so its directory is used, e.g. base C:\a\b.txt and
-            // ..\c.txt give C:\c.txt. The trailing backslash makes Combine treat that directory as
-            // a folder.
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(basePath) + @"\", relativePath));
+            // ..\c.txt give C:\c.txt. The trailing directory separator makes Combine treat that
+            // directory as a folder.
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(basePath) + Path.DirectorySeparatorChar, relativePath));
 
 
         }

@@ -40,24 +40,29 @@ namespace ChoreoMasterMobile.Core.Helper
 				if (_Limit == value)
 					return;
 
-				// Items are read before resizing, top first; pushing them in that order leaves the
-				// oldest on top of the new buffer.
-				var oldItems = this.ToList();
-
-				_Limit = value;
-
-				Array = new T[value];
-				Current = 0;
-
-				// Slots holding default(T) count as empty and are dropped; e.Equals throws for a
-				// null item.
-				foreach (var e in oldItems)
-					if (!e.Equals(default(T)))
-						Push(e);
-
-				CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-				PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Items)));
+				Resize(value);
 			}
+		}
+
+		protected void Resize(int limit)
+		{
+			// Items are read before resizing, top first, and pushed back bottom first, so the top
+			// stays on top; when the new limit is smaller the oldest items fall out.
+			var oldItems = this.ToList();
+
+			_Limit = limit;
+
+			Array = new T[limit];
+			Current = 0;
+
+			// Slots holding default(T) count as empty and are dropped; e.Equals throws for a
+			// null item.
+			foreach (var e in Enumerable.Reverse(oldItems))
+				if (!e.Equals(default(T)))
+					Push(e);
+
+			CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Items)));
 		}
 
 
@@ -153,7 +158,7 @@ namespace ChoreoMasterMobile.Core.Helper
 		/// </summary>
 		protected void Compress()
 		{
-			Limit = _Limit;
+			Resize(_Limit);
 		}
 
 

@@ -36,9 +36,9 @@ namespace ChoreoMasterMobile.Core.Model
         public SceneList SceneList { get; set; } = new SceneList();
         public DancerSelection SelectedDancers { get; set; } = new DancerSelection();
 
-        // Undo/Redo
-        public LimitedStack<IChange> UndoStack { get; protected set; } = new LimitedStack<IChange>();
-        public LimitedStack<IChange> RedoStack { get; protected set; } = new LimitedStack<IChange>();
+        // Undo/Redo, runtime only: never written to JSON
+        [JsonIgnore] public LimitedStack<IChange> UndoStack { get; protected set; } = new LimitedStack<IChange>();
+        [JsonIgnore] public LimitedStack<IChange> RedoStack { get; protected set; } = new LimitedStack<IChange>();
         protected IChange LastSavedChange;
         /// <summary>
         /// True when the top of the undo stack is not the change recorded at the last save. Undoing

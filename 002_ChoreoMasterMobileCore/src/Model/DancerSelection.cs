@@ -9,11 +9,6 @@ using System.Runtime.CompilerServices;
 
 namespace ChoreoMasterMobile.Core.Model
 {
-    /// <summary>
-    /// isAdded is true when the dancer entered the selection and false when it left.
-    /// </summary>
-    public delegate void DancerSelectionChangedEvent(DancerSelection selection, bool isAdded);
-
     [JsonObject(IsReference = true)]
     public class DancerSelection : IEnumerable<DancerId>, INotifyPropertyChanged
     {

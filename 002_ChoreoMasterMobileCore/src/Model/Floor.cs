@@ -92,7 +92,11 @@ namespace ChoreoMasterMobile.Core.Model
             SizeFront = this.SizeFront,
             SizeBack = this.SizeBack,
             SizeLeft = this.SizeLeft,
-            SizeRight = this.SizeRight
+            SizeRight = this.SizeRight,
+            MarginFront = this.MarginFront,
+            MarginBack = this.MarginBack,
+            MarginLeft = this.MarginLeft,
+            MarginRight = this.MarginRight
         };
 
         /// <summary>

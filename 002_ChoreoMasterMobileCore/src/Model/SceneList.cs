@@ -141,7 +141,7 @@ namespace ChoreoMasterMobile.Core.Model
         public Scene AddBeforeCurrent()
         {
             Scene scene = CurrentScene.CopyScene();
-            InnerSceneList.Insert(CurrentSceneIndex + 1, scene);
+            InnerSceneList.Insert(CurrentSceneIndex, scene);
             scene.Positions.PropertyChanged += NotifyOfPropertyValueChanged;
             return scene;
         }
@@ -149,7 +149,7 @@ namespace ChoreoMasterMobile.Core.Model
         public Scene AddAfterCurrent()
         {
             Scene scene = CurrentScene.CopyScene();
-            InnerSceneList.Insert(CurrentSceneIndex, scene);
+            InnerSceneList.Insert(CurrentSceneIndex + 1, scene);
             scene.Positions.PropertyChanged += NotifyOfPropertyValueChanged;
             return scene;
         }
@@ -175,11 +175,13 @@ namespace ChoreoMasterMobile.Core.Model
 
         public SceneList DeepClone()
         {
-            return new SceneList
+            var clone = new SceneList();
+            foreach (Scene scene in InnerSceneList)
             {
-                InnerSceneList = new ObservableCollection<Scene>(InnerSceneList),
-                CurrentSceneIndex = CurrentSceneIndex,
-            };
+                clone.AddLast(scene.DeepClone());
+            }
+            clone.CurrentSceneIndex = CurrentSceneIndex;
+            return clone;
         }
 
 

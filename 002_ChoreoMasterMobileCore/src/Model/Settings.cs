@@ -343,10 +343,13 @@ namespace ChoreoMasterMobile.Core.Model
                 ResolutionEnabled = this.ResolutionEnabled,
                 RotationResolution = this.RotationResolution,
                 RotationResolutionEnabled = this.RotationResolutionEnabled,
+                RotateAroundOrigin = this.RotateAroundOrigin,
 
                 DancerTransparency = this.DancerTransparency,
                 PositionsAtSide = this.PositionsAtSide,
                 FloorColor = this.FloorColor,
+                FloorLineWidth = this.FloorLineWidth,
+                FloorLineColor = this.FloorLineColor,
                 DefaultDancerColor = this.DefaultDancerColor,
                 DancerSize = this.DancerSize,
                 DancerSelectionThickness = this.DancerSelectionThickness,
@@ -360,6 +363,7 @@ namespace ChoreoMasterMobile.Core.Model
                 ShowPathToPrevious = this.ShowPathToPrevious,
                 ShowPathToNext = this.ShowPathToNext,
                 CurveEditMode = this.CurveEditMode,
+                PdfPath = this.PdfPath,
             };
         }
     }
