@@ -4,8 +4,7 @@ namespace ChoreoMasterMobile.Data
     /// Covariant, so an IDeepCloneable&lt;Position&gt; can be used where an
     /// IDeepCloneable&lt;object&gt; is expected.
     /// </summary>
-    public interface IDeepCloneable<out T>
+    public interface IDeepCloneable<out T> : Core.Interfaces.IDeepCloneable<T>
     {
-        T DeepClone();
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using ChoreoMasterMobile.Core;
-using ChoreoMasterMobile.Json;
+using ChoreoMasterMobile.Core.Json;
 using Newtonsoft.Json;
 
 namespace ChoreoMasterMobile.Data

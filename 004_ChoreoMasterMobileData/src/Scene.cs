@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Data.Helper;
-using ChoreoMasterMobile.Core;
+using ChoreoMasterMobile.Core.Helper;
 using Newtonsoft.Json;
 using ResourceLibrary;
 
