@@ -1,6 +1,7 @@
 using ChoreoMasterMobile.Data;
 using ChoreoMasterMobile.Helper;
 using ChoreoMasterSettings;
+using Settings = ChoreoMasterSettings.Settings;
 using MoreLinq;
 using ResourceLibrary;
 using System;
@@ -134,7 +135,7 @@ namespace ChoreoMasterMobile.UI
     {
       if (CurrentChoreo != null)
       {
-        AudioTimeSlider.Ticks = new DoubleCollection(CurrentChoreo.Scenes.Where(s => true).Select(s => s.From.TotalSeconds).Distinct());
+        AudioTimeSlider.Ticks = new DoubleCollection(CurrentChoreo.Scenes.Where(s => s.Timestamp != null).Select(s => (double)s.Timestamp.Value.Ticks).Distinct());
       }
       else
       {

@@ -1,4 +1,5 @@
 using ChoreoMasterSettings;
+using Settings = ChoreoMasterSettings.Settings;
 using System;
 using System.Linq;
 using System.Windows;
@@ -117,7 +118,7 @@ namespace ChoreoMasterMobile.UI
                 //Add a <ComboBoxItem> for each language with corresponding Tag and flag
                 var addLanguage = new Action<string, string, string>((icon, text, languageShortcut) =>
                 {
-                    icon = "icons_flags\\" + icon;
+                    icon = "icons_flags/" + icon;
 
                     Grid languageGrid = new Grid()
                     {

@@ -155,7 +155,7 @@ namespace ChoreoMasterMobile.UI
 
                             if (deltaX > deltaY)
                             {
-                                var y = ((maxY - minY) / 2).RoundToRatio(2);
+                                var y = (minY + (maxY - minY) / 2).RoundToRatio(2);
 
                                 return
                                     range.Select(
@@ -169,7 +169,7 @@ namespace ChoreoMasterMobile.UI
                             }
                             else
                             {
-                                var x = ((maxX - minX) / 2).RoundToRatio(2);
+                                var x = (minX + (maxX - minX) / 2).RoundToRatio(2);
 
                                 return
                                     range.Select(
@@ -323,8 +323,8 @@ namespace ChoreoMasterMobile.UI
                                 }
                                 else if (c < double.Epsilon)
                                 {
-                                    minY += c;
-                                    maxY -= c;
+                                    minY -= c;
+                                    maxY += c;
                                     deltaY = maxY - minY;
                                 }
 
