@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -582,6 +583,12 @@ namespace ChoreoMasterMobile.UI {
                 X1 = 0.4, X2 = 0.4, Y1 = -0.02, Y2 = 0.1,
                 RenderTransform = orientationTransform
             };
+            // The marker is turned by the dancer rotation; the holder turns the tick back, so the
+            // orientation is shown relative to the floor, as in the PDF.
+            var counterRotation = new RotateTransform(0, 0.4, 0.4);
+            BindingOperations.SetBinding(counterRotation, RotateTransform.AngleProperty, new Binding("Angle") { Source = ShapeTransform, Converter = new NegatedAngle() });
+            var orientationHolder = new Canvas() { RenderTransform = counterRotation };
+            orientationHolder.Children.Add(orientationLine);
 
             horizontalLine = new Canvas();
             // Labels exist only with PositionsAtSide. Otherwise the arrays are empty and the Left
@@ -663,7 +670,7 @@ namespace ChoreoMasterMobile.UI {
             
             // Order sets stacking: fill, then icon, hover glow, selection ring, and finally the
             // orientation line.
-            foreach(var child in new List<UIElement>(){ellipse,icon,hoverEllipse,selectionEllipse, orientationLine}){
+            foreach(var child in new List<UIElement>(){ellipse,icon,hoverEllipse,selectionEllipse, orientationHolder}){
                 canvas.Children.Add(child);
                 Canvas.SetTop(child, -0.4);
                 Canvas.SetLeft(child, -0.4);
@@ -732,6 +739,11 @@ namespace ChoreoMasterMobile.UI {
                 statusBar.Inlines.Add(inline);
             }
         }
+        private class NegatedAngle : IValueConverter {
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => -(double)value;
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => -(double)value;
+        }
+
         public void ShowDoubleStatus(DancerView second){
             statusBar.Inlines.Clear();
             // A string added to Inlines becomes a Run.

@@ -174,7 +174,8 @@ namespace ChoreoMasterMobile.UI
     public UndoState CreateBackupState() => new UndoState
     {
       Choreo = CurrentChoreo.DeepClone(),
-      SceneIndex = CurrentScene == null ? 0 : CurrentChoreo.Scenes.IndexOf(CurrentScene)
+      SceneIndex = CurrentScene == null ? 0 : CurrentChoreo.Scenes.IndexOf(CurrentScene),
+      SelectedDancers = Floor?.SelectedDancers.Copy()
     };
 
     public void PopRedo()
@@ -255,6 +256,10 @@ namespace ChoreoMasterMobile.UI
       UnOrRedoing++;
       OpenChoreo(state.Choreo);
       SceneButtons.SelectedIndex = state.SceneIndex;
+      if (state.SelectedDancers != null)
+      {
+        Floor.SelectedDancers.Set(state.SelectedDancers);
+      }
       UnOrRedoing--;
     }
 

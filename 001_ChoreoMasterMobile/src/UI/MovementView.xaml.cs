@@ -466,10 +466,10 @@ namespace ChoreoMasterMobile.UI
                     // Point2 is also loaded.
                     IntermeditateStep++;
                     // This is the same flip as in SaveInPositions, and it is its own inverse:
-                    // canvasY = 1 - stored, so a stored 0.25 gives canvas Y 0.75.
-                    Point1 = new Point((double)firstPosition.Movement1X, CanvasHeight - (double)firstPosition.Movement1Y - 1);
+                    // canvasY = StartPoint.Y - stored, so a stored 0.25 gives canvas Y 1.25.
+                    Point1 = new Point((double)firstPosition.Movement1X, StartPoint.Y - (double)firstPosition.Movement1Y);
                     IntermeditateStep--;
-                    Point2 = new Point((double)firstPosition.Movement2X, CanvasHeight - (double)firstPosition.Movement2Y - 1);
+                    Point2 = new Point((double)firstPosition.Movement2X, StartPoint.Y - (double)firstPosition.Movement2Y);
                 }
                 else
                     ResetCurve();
@@ -484,7 +484,8 @@ namespace ChoreoMasterMobile.UI
 
         public void SaveInPositions(IEnumerable<Position> positions)
         {
-            if (Point1.X.DoubleEquals(Point1.Y) && Point2.X.DoubleEquals(Point2.Y))
+            // Both points on the diagonal of the easing square: linear, stored as no movement.
+            if (Point1.X.DoubleEquals(StartPoint.Y - Point1.Y) && Point2.X.DoubleEquals(StartPoint.Y - Point2.Y))
                 foreach (var position in positions)
                 {
                     position.Movement1X = null;
@@ -496,13 +497,13 @@ namespace ChoreoMasterMobile.UI
                 foreach (var position in positions)
                 {
                     position.Movement1X = Point1.X;
-                    // Stored values have Y flipped against the canvas, where Y grows downward:
-                    // stored = 2 - canvasY - 1 = 1 - canvasY. For example, canvas Y 0.75 is stored
-                    // as 0.25, and the default Point1 Y of about 1.167 is stored as about -0.167.
-                    position.Movement1Y = CanvasHeight - Point1.Y - 1;
+                    // Stored values have Y flipped against the canvas, where Y grows downward, and
+                    // count from StartPoint: stored = StartPoint.Y - canvasY. For example, canvas Y
+                    // 1.25 is stored as 0.25, and the default Point1 Y of about 1.167 as about 0.333.
+                    position.Movement1Y = StartPoint.Y - Point1.Y;
 
                     position.Movement2X = point2.X;
-                    position.Movement2Y = CanvasHeight - Point2.Y - 1;
+                    position.Movement2Y = StartPoint.Y - Point2.Y;
                 }
         }
     }
