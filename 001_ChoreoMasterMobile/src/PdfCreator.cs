@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace ChoreoMasterMobile
 {
@@ -43,6 +44,16 @@ namespace ChoreoMasterMobile
             A5 = 1,
             A6 = 2,
         }
+
+        /// <summary>
+        /// PDFsharp's colour from a WPF colour.
+        /// </summary>
+        private static XColor ToXColor(System.Windows.Media.Color color) => XColor.FromArgb(color.A, color.R, color.G, color.B);
+
+        /// <summary>
+        /// The WPF colour of a PDFsharp colour (whose alpha runs from 0 to 1).
+        /// </summary>
+        private static System.Windows.Media.Color ToWpfColor(this XColor color) => System.Windows.Media.Color.FromArgb((byte)Math.Round(color.A * 255), color.R, color.G, color.B);
 
         #region pages creation
         /// <summary>
@@ -628,8 +639,10 @@ namespace ChoreoMasterMobile
                     out XRect layout, out double captionTextHeight);
 
                 // print floor matrix
-                DrawFloor(pdfOptions, graphics, new Rect(rect.X, rect.Y + captionTextHeight, rect.Width / 2, rect.Height - captionTextHeight), choreo.Floor, scene, scenes, choreo.Roles);
+                DrawFloor(pdfOptions, graphics, new XRect(rect.X, rect.Y + captionTextHeight, rect.Width / 2, rect.Height - captionTextHeight), choreo.Floor, scene, scenes, choreo.Roles);
 
+                // add box for position of both dancers
+                XRect rectPositionSoloLayout3 = new XRect(rect.X + rect.Width / 2, rect.Y + captionTextHeight + 15, rect.Width / 2, (rect.Height - captionTextHeight - 15) / 2);
                 // print extra position box
                 if (pdfOptions.ShowPositionBox != PdfOptions.ShowPositionBoxes.None)
                 {
@@ -643,16 +656,14 @@ namespace ChoreoMasterMobile
                     IList<Position> gentlemen = positions.Where(p => p.Dancer.Role == gentlemenRole).ToList();
                     IList<Position> ladies = positions.Where(p => p.Dancer.Role == ladiesRole).ToList();
 
-                    // add box for position of both dancers
-                    Rect rectPositionSoloLayout3 = new Rect(rect.X + rect.Width / 2, rect.Y + captionTextHeight + 15, rect.Width / 2, (rect.Height - captionTextHeight - 15) / 2);
                     // The position box takes the right half of the quarter, starting 15 pt below
                     // the caption, in the upper half of the remaining height. The step boxes below
                     // fill the lower half, 5 pt further down and 10 pt shorter.
                     AddSpecialPositionsBox(graphics, rectPositionSoloLayout3, gentlemen, ladies, pdfOptions);
-
-                    // add steps boxes
-                    AddStepBoxes(pdfOptions, choreo, colorScheme, scene, graphics, new XRect(rectPositionSoloLayout3.X, rectPositionSoloLayout3.Bottom + 5, rectPositionSoloLayout3.Width, rectPositionSoloLayout3.Height - 10), true);
                 }
+
+                // add steps boxes, shown with or without the position box
+                AddStepBoxes(pdfOptions, choreo, colorScheme, scene, graphics, new XRect(rectPositionSoloLayout3.X, rectPositionSoloLayout3.Bottom + 5, rectPositionSoloLayout3.Width, rectPositionSoloLayout3.Height - 10), true);
             };
 
             // print four scenes on a page
@@ -756,7 +767,7 @@ namespace ChoreoMasterMobile
                 AddTopLine(rect, colorScheme, gfx);
 
                 // draw floor matrix
-                Rect layoutFloor = new Rect(10, 15, page.Width / 2, page.Height - 25);
+                XRect layoutFloor = new XRect(10, 15, page.Width / 2, page.Height - 25);
                 DrawFloor(pdfOptions, gfx, layoutFloor, choreo.Floor, scene, scenes, choreo.Roles);
 
                 // print extra position box
@@ -772,15 +783,15 @@ namespace ChoreoMasterMobile
                     IList<Position> ladies = positions.Where(p => p.Dancer.Role.Name == ladiesName).ToList();
 
                     // add position box
-                    AddSpecialPositionsBox(gfx, new Rect(219, 10, 200, 278), gentlemen, ladies, pdfOptions);
+                    AddSpecialPositionsBox(gfx, new XRect(219, 10, 200, 278), gentlemen, ladies, pdfOptions);
                 }
 
                 // bottom line
                 const double bottomBorderHeight = 10;
-                rect = new Rect(0, page.Height - bottomBorderHeight, page.Width, bottomBorderHeight);
+                rect = new XRect(0, page.Height - bottomBorderHeight, page.Width, bottomBorderHeight);
                 AddBottomLine(rect, colorScheme, gfx);
                 double layoutWidth = (double)page.Width - (double)XUnit.FromMillimeter(20);
-                rect = new Rect((double)XUnit.FromMillimeter(10), page.Height - bottomBorderHeight, layoutWidth, bottomBorderHeight);
+                rect = new XRect((double)XUnit.FromMillimeter(10), page.Height - bottomBorderHeight, layoutWidth, bottomBorderHeight);
                 // Each scene has exactly one page, so the total equals the scene count.
                 AddPageNumber(rect, choreo.Name, scenes.Count, counter, colorScheme, gfx);
                 AddLicense(rect, colorScheme, gfx, licenseText);
@@ -900,7 +911,7 @@ namespace ChoreoMasterMobile
                         if (!string.IsNullOrWhiteSpace(dancer.Icon))
                         {
                             // load icon for dancer
-                            XImage image = XImage.FromBitmapSource(ResourceHelper.LoadBitmapFromResource(dancer.Icon));
+                            XImage image = XImage.FromStream(ResourceHelper.LoadStreamFromResource(dancer.Icon));
                             // This is an aspect-fit factor: the image is limited by height when
                             // the box is relatively wider. A 20×20 box and a 40×20 image give a
                             // factor of 0.5, so the image is drawn 20×10 and centred 5 pt down.
@@ -960,8 +971,8 @@ namespace ChoreoMasterMobile
 
                     // print single steps
                     if ((pdfOptions.ShowPositionBox != PdfOptions.ShowPositionBoxes.None) &&
-                        (dancer.Role.ZIndex == 0 && pdfOptions.ShowPositionBox == PdfOptions.ShowPositionBoxes.Gentleman ||
-                         dancer.Role.ZIndex == 1 && pdfOptions.ShowPositionBox == PdfOptions.ShowPositionBoxes.Lady ||
+                        (dancer.Role.ZIndex == 1 && pdfOptions.ShowPositionBox == PdfOptions.ShowPositionBoxes.Gentleman ||
+                         dancer.Role.ZIndex == 0 && pdfOptions.ShowPositionBox == PdfOptions.ShowPositionBoxes.Lady ||
                          pdfOptions.ShowPositionBox == PdfOptions.ShowPositionBoxes.Both))
                     {
                         rectHeaderText.Y += captionRectsHeight;
@@ -1157,7 +1168,7 @@ namespace ChoreoMasterMobile
                 {
                     return 0;
                 }
-                XImage icon = XImage.FromBitmapSource(ResourceHelper.LoadBitmapFromResource(d.Icon));
+                XImage icon = XImage.FromStream(ResourceHelper.LoadStreamFromResource(d.Icon));
                 // Icon width is scaled to the row height, keeping the aspect ratio. Dancers
                 // without an icon count as 0.
                 return icon.PointWidth * heightRow / icon.PointHeight;
@@ -1198,11 +1209,11 @@ namespace ChoreoMasterMobile
                 // Scheme colours are nullable. Null means the dancer's own paint colour is used
                 // instead.
                 XColor? color = isLady ? colorScheme.ColorDancerLadyBackground : (XColor?)colorScheme.ColorDancerGentlemanBackground;
-                XColor colorBackground = color ?? XColor.FromArgb(dancer.GetPaintColor());
+                XColor colorBackground = color ?? ToXColor(dancer.GetPaintColor());
                 // Opacity is 1 − transparency, e.g. a transparency of 0.3 gives alpha 0.7.
                 colorBackground.A = (1 - (double)pdfOptions.DancerTransparency);
                 color = isLady ? colorScheme.ColorDancerLadyText : (XColor?)colorScheme.ColorDancerGentlemanText;
-                XColor colorText = color ?? XColor.FromArgb(Contrast.GetContrastColor(dancer.GetPaintColor()));
+                XColor colorText = color ?? ToXColor(Contrast.GetContrastColor(dancer.GetPaintColor()));
                 colorText.A = (1 - (double)pdfOptions.DancerTransparency);
 
                 layout = new XRect(layoutColX, contentY + XUnit.FromMillimeter(2), widthShortcut, heightRow);
@@ -1249,7 +1260,7 @@ namespace ChoreoMasterMobile
                 layout = new XRect(layoutColX, contentY + XUnit.FromMillimeter(2), widthIcon, heightRow);
                 if (!string.IsNullOrWhiteSpace(dancer.Icon))
                 {
-                    XImage image = XImage.FromBitmapSource(ResourceHelper.LoadBitmapFromResource(dancer.Icon));
+                    XImage image = XImage.FromStream(ResourceHelper.LoadStreamFromResource(dancer.Icon));
                     double factor = layout.Width / layout.Height > image.PointWidth / image.PointHeight
                         ? layout.Height / image.PointHeight : layout.Width / image.PointWidth;
                     gfx.DrawImage(image, layout.X + (layout.Width - image.PointWidth * factor) / 2,
@@ -1419,10 +1430,10 @@ namespace ChoreoMasterMobile
                                             Math.Round(positions[i].Y, 2).ToString(pdfOptions.PositionFormatStringVertical.ToDescription()));
                 XRect positionRect = new XRect(contentRect.Left, contentRect.Top + (i * positionLineHeight), contentRect.Width, positionLineHeight);
 
-                gfx.DrawRectangle(isColorizeAllowed ? new XSolidBrush(XColor.FromArgb(positions[i].Dancer.GetPaintColor())) : XBrushes.Transparent,
+                gfx.DrawRectangle(isColorizeAllowed ? new XSolidBrush(ToXColor(positions[i].Dancer.GetPaintColor())) : XBrushes.Transparent,
                                   positionRect);
                 gfx.DrawString(text, fontMonospace,
-                               isColorizeAllowed ? new XSolidBrush(XColor.FromArgb(Contrast.GetContrastColor(positions[i].Dancer.GetPaintColor()))) : new XSolidBrush(colorScheme.ColorPositionsBoxContentText),
+                               isColorizeAllowed ? new XSolidBrush(ToXColor(Contrast.GetContrastColor(positions[i].Dancer.GetPaintColor()))) : new XSolidBrush(colorScheme.ColorPositionsBoxContentText),
                               positionRect, XStringFormats.Center);
             }
         }
@@ -1568,13 +1579,13 @@ namespace ChoreoMasterMobile
                     layoutFloorRect.Y + (pdfOptions.FrontBottom ? floor.SizeBack : floor.SizeFront) * factorPositionToLayout);
             }
             gfx.DrawLine(penFloorCross, layoutFloorRect.X + (pdfOptions.FrontBottom ? floor.SizeRight : floor.SizeLeft) * factorPositionToLayout,
-                pdfOptions.centerOption == PdfOptions.CenterOption.Cross ? layoutFloorRect.Y : centerLayoutY - 0.3 * factorPositionToLayout,
+                pdfOptions.centerOption == PdfOptions.CenterOption.BigCross ? layoutFloorRect.Y : centerLayoutY - 0.3 * factorPositionToLayout,
                 layoutFloorRect.X + (pdfOptions.FrontBottom ? floor.SizeRight : floor.SizeLeft) * factorPositionToLayout,
-                pdfOptions.centerOption == PdfOptions.CenterOption.Cross ? layoutFloorRect.Y + layoutFloorRect.Height : centerLayoutY + 0.3 * factorPositionToLayout);
+                pdfOptions.centerOption == PdfOptions.CenterOption.BigCross ? layoutFloorRect.Y + layoutFloorRect.Height : centerLayoutY + 0.3 * factorPositionToLayout);
             gfx.DrawLine(penFloorCross,
-                pdfOptions.centerOption == PdfOptions.CenterOption.Cross ? layoutFloorRect.X : centerLayoutX - 0.3 * factorPositionToLayout,
+                pdfOptions.centerOption == PdfOptions.CenterOption.BigCross ? layoutFloorRect.X : centerLayoutX - 0.3 * factorPositionToLayout,
                 layoutFloorRect.Y + (pdfOptions.FrontBottom ? floor.SizeBack : floor.SizeFront) * factorPositionToLayout,
-                pdfOptions.centerOption == PdfOptions.CenterOption.Cross ? layoutFloorRect.X + layoutFloorRect.Width : centerLayoutX + 0.3 * factorPositionToLayout,
+                pdfOptions.centerOption == PdfOptions.CenterOption.BigCross ? layoutFloorRect.X + layoutFloorRect.Width : centerLayoutX + 0.3 * factorPositionToLayout,
                 layoutFloorRect.Y + (pdfOptions.FrontBottom ? floor.SizeBack : floor.SizeFront) * factorPositionToLayout);
             if (pdfOptions.centerOption == PdfOptions.CenterOption.SmallCrossDotted)
             {
@@ -1784,7 +1795,7 @@ namespace ChoreoMasterMobile
             if (!iconicMode)
             {
                 XColor? color = idxName == 0 ? colorScheme.ColorDancerLadyBackground : (XColor?)colorScheme.ColorDancerGentlemanBackground;
-                colorDancer = color ?? XColor.FromArgb(position.Dancer.GetPaintColor());
+                colorDancer = color ?? ToXColor(position.Dancer.GetPaintColor());
                 colorDancer.A = 1 - (double)pdfOptions.DancerTransparency;
             }
 
@@ -1795,9 +1806,9 @@ namespace ChoreoMasterMobile
                 // drawn before the dancer shape, so the shape covers its start.
                 Position last = lastScene.Positions.First(p => p.Dancer == position.Dancer);
                 gfx.DrawLine(new XPen(colorScheme.ColorLineFromLast, 2d) { LineCap = XLineCap.Round },
-                    new Point(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * position.X * factorPositionToLayout,
+                    new XPoint(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * position.X * factorPositionToLayout,
                         centerLayoutY - (pdfOptions.FrontBottom ? -1 : 1) * position.Y * factorPositionToLayout),
-                    new Point(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * last.X * factorPositionToLayout,
+                    new XPoint(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * last.X * factorPositionToLayout,
                         centerLayoutY - (pdfOptions.FrontBottom ? -1 : 1) * last.Y * factorPositionToLayout));
             }
 
@@ -1808,9 +1819,9 @@ namespace ChoreoMasterMobile
                 // from the next scene.
                 Position next = nextScene.Positions.First(p => p.Dancer == position.Dancer);
                 gfx.DrawLine(new XPen(colorScheme.ColorLineToNext, 2d) { LineCap = XLineCap.Round },
-                    new Point(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * position.X * factorPositionToLayout,
+                    new XPoint(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * position.X * factorPositionToLayout,
                         centerLayoutY - (pdfOptions.FrontBottom ? -1 : 1) * position.Y * factorPositionToLayout),
-                    new Point(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * next.X * factorPositionToLayout,
+                    new XPoint(centerLayoutX + (pdfOptions.FrontBottom ? -1 : 1) * next.X * factorPositionToLayout,
                         centerLayoutY - (pdfOptions.FrontBottom ? -1 : 1) * next.Y * factorPositionToLayout));
             }
 
@@ -1837,7 +1848,7 @@ namespace ChoreoMasterMobile
             {
                 // orientation of Dancer
                 XColor? color = idxName == 0 ? colorScheme.ColorDancerLadyText : (XColor?)colorScheme.ColorDancerGentlemanText;
-                XColor colorDancerText = color ?? XColor.FromArgb(Contrast.GetContrastColor(position.Dancer.GetPaintColor()));
+                XColor colorDancerText = color ?? ToXColor(Contrast.GetContrastColor(position.Dancer.GetPaintColor()));
                 colorDancerText.A = 1 - (double)pdfOptions.DancerTransparency;
                 // O is an angle in degrees. The 50° pie is centred on O − 90. Angles run clockwise
                 // from the positive x-axis on a y-down page, so O = 0 points up and O = 90 points
@@ -1847,7 +1858,7 @@ namespace ChoreoMasterMobile
                 {
                     // get colors
                     color = idxName == 0 ? colorScheme.ColorDancerLadyOrientation : (XColor?)colorScheme.ColorDancerGentlemanOrientation;
-                    XColor colorDancerOrientation = color ?? XColor.FromArgb(colorDancer.ToWpfColor().GetComplementary(false, true));
+                    XColor colorDancerOrientation = color ?? ToXColor(colorDancer.ToWpfColor().GetComplementary(false, true));
                     // The orientation wedge uses three quarters of the dancer's opacity so the
                     // shortcut or icon beneath stays readable.
                     colorDancerOrientation.A = (1 - (double)pdfOptions.DancerTransparency) * 0.75;
@@ -1868,7 +1879,7 @@ namespace ChoreoMasterMobile
                         Width = dancerRect.Width * 0.66,
                         Height = dancerRect.Height * 0.66
                     };
-                    XImage image = XImage.FromBitmapSource(ResourceHelper.LoadBitmapFromResource(position.Dancer.Icon));
+                    XImage image = XImage.FromStream(ResourceHelper.LoadStreamFromResource(position.Dancer.Icon));
                     double factor = dancerRectInner.Width / dancerRectInner.Height > image.PointWidth / image.PointHeight
                         ? dancerRectInner.Height / image.PointHeight : dancerRectInner.Width / image.PointWidth;
 

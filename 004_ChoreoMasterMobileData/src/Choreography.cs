@@ -129,6 +129,7 @@ namespace ChoreoMasterMobile.Data
 
             return new Choreography
             {
+                Name = Resources.NeueChoreographie,
                 LastSaveDate = DateTime.Now,
                 Floor = new Floor { SizeFront = 8, SizeBack = 8, SizeLeft = 6, SizeRight = 6 },
                 Roles = roles,
