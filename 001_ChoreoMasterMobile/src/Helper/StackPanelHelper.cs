@@ -6,9 +6,9 @@ namespace ChoreoMasterMobile.Helper
 	public static class StackPanelHelper
 	{
 		/// <summary>
-		/// Appends the elements in the given order.
+		/// Appends the elements in the given order (to a StackPanel or any other panel).
 		/// </summary>
-		public static void Add(this StackPanel panel, params UIElement[] elements)
+		public static void Add(this Panel panel, params UIElement[] elements)
 		{
 			foreach (var element in elements)
 				panel.Children.Add(element);

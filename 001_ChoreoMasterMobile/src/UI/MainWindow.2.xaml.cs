@@ -136,9 +136,10 @@ namespace ChoreoMasterMobile.UI {
 
 		#region Öffnen / Speichern
 		public void Open(string filename) {
-			ChoreoPath = filename;
 			try {
 				OpenChoreo(Choreography.Load(filename));
+				ChoreoPath = filename;
+				UndoStackCountSinceLastSave = 0;
 				CreateBackup();
 			}
 			catch(Exception) {
@@ -290,6 +291,8 @@ namespace ChoreoMasterMobile.UI {
 			CurrentChoreo = choreo;
 			SceneButton.Initialize(choreo.Settings);
 
+			//Das setzen von Unor/Redoing1 sorgt dafür, dass der erste Schritt nicht als Change in der Undo-Liste landet.
+			UnOrRedoing++;
 			ResolutionBox.SelectedIndex = Math.Max(resolutionDivisors.IndexOf(choreo.Settings.Resolution), 0);
 
 			SceneButtons.Items.Clear();
@@ -303,8 +306,11 @@ namespace ChoreoMasterMobile.UI {
 
 			FloorBox.Child = Floor.Canvas;
 
+			// A rotation animation holds its end value; it is removed so that the angles set here show.
+			FloorTransform.BeginAnimation(RotateTransform.AngleProperty, null);
+			DancerTransform.BeginAnimation(RotateTransform.AngleProperty, null);
 			FloorTransform.Angle = 90 * (int)Convert.ChangeType(choreo.Settings.FrontPosition, typeof(int));
-			DancerTransform.Angle = -FloorTransform.Angle;
+			DancerTransform.Angle = 90 * (int)Convert.ChangeType(choreo.Settings.DancerPosition, typeof(int));
 			Floor.Canvas.LayoutTransform = FloorTransform;
 
 			Scene first = choreo.Scenes.First();
@@ -322,9 +328,8 @@ namespace ChoreoMasterMobile.UI {
 #endif
 
 			UpdateRoleBox(choreo);
+			positionsSection.Visibility = choreo.Settings.PositionsAtSide ? Visibility.Visible : Visibility.Collapsed;
 
-			//Das setzen von Unor/Redoing1 sorgt dafür, dass der erste Schritt nicht als Change in der Undo-Liste landet.
-			UnOrRedoing++;
 			currentSceneIndex = 0;
 			SceneButtons.SelectedIndex = 0;
 			UnOrRedoing--;

@@ -187,6 +187,7 @@ namespace ChoreoMasterMobile.UI
         UndoStack.Push(() => RestoreState(redoState));
         RedoStack.Pop()();
         UndoItem.IsEnabled = true;
+        UndoStackCountSinceLastSave++;
 
         if (!RedoStack.Any())
         {
@@ -455,6 +456,11 @@ namespace ChoreoMasterMobile.UI
     //Event-Methoden
     private void WindowClosing(object sender, CancelEventArgs args)
     {
+      if (ShutdownFode() != MessageBoxResult.Yes)
+      {
+        args.Cancel = true;
+        return;
+      }
       CreateBackup();
       ExitCleanUpStatics();
     }
@@ -496,6 +502,7 @@ namespace ChoreoMasterMobile.UI
       if (dialog.ShowDialog() == true)
       {
         OpenChoreo(choreo);
+        ChoreoPath = null;
         UndoStackCountSinceLastSave = 0;
       }
     }

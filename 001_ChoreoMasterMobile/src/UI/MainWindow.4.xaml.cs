@@ -79,6 +79,9 @@ namespace ChoreoMasterMobile.UI
             else
             {
                 PopUndo();
+                // The cancelled edits are not offered for redo.
+                RedoStack.Clear();
+                RedoItem.IsEnabled = false;
             }
         }
 
@@ -114,6 +117,8 @@ namespace ChoreoMasterMobile.UI
                         pos.Curve1Y = pos.Curve1Y * -1;
                         pos.Curve2X = pos.Curve2X * -1;
                         pos.Curve2Y = pos.Curve2Y * -1;
+                        // The dancers turn with the floor; no facing direction stays none.
+                        pos.O = (pos.O + 180) % 360;
                     }
                 }
 
@@ -155,6 +160,8 @@ namespace ChoreoMasterMobile.UI
                         pos.X *= -1;
                         pos.Curve1X = pos.Curve1X * -1;
                         pos.Curve2X = pos.Curve2X * -1;
+                        // Facing left becomes facing right.
+                        pos.O = (360 - pos.O) % 360;
                     }
                 }
 
