@@ -576,6 +576,8 @@ namespace ChoreoMasterMobile.UI
                 Dispatcher.Invoke(new System.Action(() => {
                     if (this.IsAudioPlaying)
                     {
+                        // Also ends the wait before a repeated passage.
+                        this.AudioPauseTimer.Stop();
                         mediaPlayer.Pause();
                         this.AudioTimer.Stop();
                         this.IsAudioPlaying = false;

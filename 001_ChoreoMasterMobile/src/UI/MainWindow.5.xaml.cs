@@ -57,6 +57,10 @@ namespace ChoreoMasterMobile.UI
                 // of 1,800,000,000.
                 AudioTimeSlider.Value = mediaPlayer.Position.Ticks;
                 AudioRefreshMutex--;
+                if (IsAudioPlaying && ToggleRepeatButton.IsChecked.HasValue && AudioTimeSlider.Value >= AudioTimeSlider.SelectionEnd)
+                {
+                    EndPassage();
+                }
             });
         }
 
@@ -73,6 +77,7 @@ namespace ChoreoMasterMobile.UI
                 mediaPlayer.Stop();
                 AudioTimeSlider.Value = 0;
                 AudioTimer.Stop();
+                AudioPauseTimer.Stop();
                 IsAudioPlaying = false;
                 AudioPlayButton.IsChecked = false;
                 UpdateAudioControlsHeader();
@@ -83,6 +88,12 @@ namespace ChoreoMasterMobile.UI
         {
             Dispatcher.Invoke(() =>
             {
+                // The end of the track is also past B.
+                if (IsAudioPlaying && ToggleRepeatButton.IsChecked.HasValue)
+                {
+                    EndPassage();
+                    return;
+                }
                 mediaPlayer.Stop();
                 AudioTimeSlider.Value = 0;
                 AudioTimer.Stop();

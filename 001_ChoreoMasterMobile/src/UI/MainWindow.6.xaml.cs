@@ -30,6 +30,11 @@ namespace ChoreoMasterMobile.UI
 		/// </summary>
 		private UIElement positionsSection;
 
+		/// <summary>
+		/// The pause before a repeated passage plays again.
+		/// </summary>
+		private DispatcherTimer AudioPauseTimer;
+
 		public MainWindow()
 		{
 			Title = "ChoreoMaster";
@@ -103,6 +108,7 @@ namespace ChoreoMasterMobile.UI
 				[Key.R] = UIElement_OnPause,
 				[Key.A] = () => SetLoopPoint(true),
 				[Key.B] = () => SetLoopPoint(false),
+				[Key.Space] = () => AudioPlay_Click(AudioPlayButton, null),
 				[Key.Enter] = SetSceneTimestampByKey
 			};
 			PreviewKeyDown += Window_KeyDown;
@@ -113,7 +119,6 @@ namespace ChoreoMasterMobile.UI
 			_autosaveTimer = new Timer(TimerFunctionAutosave, null, TimeSpan.FromMinutes(2), TimeSpan.FromMinutes(2));
 			_backupTimer = new Timer(TimerFunctionBackup, null, TimeSpan.FromMinutes(15), TimeSpan.FromMinutes(15));
 			_updateTimer = new Timer(TimerFunctionUpdateCheck, null, TimeSpan.FromSeconds(30), TimeSpan.FromHours(6));
-			playDelayTimer = new Timer(PlayDelayTick, null, Timeout.Infinite, Timeout.Infinite);
 		}
 
 		private static void AddDocked(DockPanel panel, Dock dock, UIElement element)
@@ -397,6 +402,13 @@ namespace ChoreoMasterMobile.UI
 			AudioPauseTimeSlider.ValueChanged += (s, a) => UpdateAudioControlsHeader();
 			AudioTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(100) };
 			AudioTimer.Tick += AudioTimer_Tick;
+			AudioPauseTimer = new DispatcherTimer();
+			AudioPauseTimer.Tick += (s, a) =>
+			{
+				AudioPauseTimer.Stop();
+				mediaPlayer.Play();
+				AudioTimer.Start();
+			};
 
 			var controls = new WrapPanel { VerticalAlignment = VerticalAlignment.Center };
 			controls.Add(
@@ -404,6 +416,8 @@ namespace ChoreoMasterMobile.UI
 				MakeButton("|◀", null, AudioRewind_Click),
 				ToggleLinkButton,
 				ToggleRepeatButton,
+				MakeButton("A", null, (s, a) => SetLoopPoint(true)),
+				MakeButton("B", null, (s, a) => SetLoopPoint(false)),
 				setTimestamp,
 				Labelled(Resource.Vorlaufzeit0.Replace("{0}", string.Empty), AudioPreparationTimeSlider),
 				MakeButton("0", Resource.VorlaufzeitAuf0SekundenSetzen, ResetPreparationTime_Click),
@@ -475,6 +489,26 @@ namespace ChoreoMasterMobile.UI
 			UpdateSelectedButtons();
 		}
 
+		/// <summary>
+		/// Playback has reached B with Repeat set: zurückspringen stops as the play button does,
+		/// wiederholen plays again after the pause time; both go back to A minus the preparation.
+		/// </summary>
+		private void EndPassage()
+		{
+			if (ToggleRepeatButton.IsChecked == true)
+			{
+				mediaPlayer.Pause();
+				AudioTimer.Stop();
+				AudioPauseTimer.Interval = TimeSpan.FromSeconds(AudioPauseTimeSlider.Value);
+				AudioPauseTimer.Start();
+			}
+			else
+			{
+				AudioPlay_Click(AudioPlayButton, null);
+			}
+			AudioRewind_Click(AudioPlayButton, null);
+		}
+
 		private void SetSceneTimestampByKey()
 		{
 			if (Keyboard.Modifiers == ModifierKeys.None && ToggleLinkButton.IsChecked != true)
@@ -541,19 +575,6 @@ namespace ChoreoMasterMobile.UI
 			// Already confirmed, so closing asks no more.
 			UndoStackCountSinceLastSave = 0;
 			Close();
-		}
-
-		/// <summary>
-		/// The countdown of StartPlayDelay, once a second from 10.
-		/// </summary>
-		private void PlayDelayTick(object state)
-		{
-			var seconds = playDelaySeconds--;
-			Dispatcher.Invoke(() => StatusBar.Text = seconds > 0 ? string.Format(Resource.Verzögerung0S, seconds) : Resource.VerzögerungBeendet);
-			if (seconds <= 0)
-			{
-				InterruptPlayDelay();
-			}
 		}
 	}
 }
