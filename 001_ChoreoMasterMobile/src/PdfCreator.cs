@@ -925,8 +925,8 @@ namespace ChoreoMasterMobile
                         }
 
                         // dancer name
-                        gfxSmall.DrawString(string.IsNullOrWhiteSpace(dancer.Shortcut) ? string.Empty : dancer.Shortcut
-                            + "  -  " + dancer.Name, fontDancer, new XSolidBrush(colorScheme.ColorPositionsBoxHeaderText),
+                        gfxSmall.DrawString((string.IsNullOrWhiteSpace(dancer.Shortcut) ? string.Empty : dancer.Shortcut
+                            + "  -  ") + dancer.Name, fontDancer, new XSolidBrush(colorScheme.ColorPositionsBoxHeaderText),
                             rectText, XStringFormats.TopLeft);
 
                         // create new

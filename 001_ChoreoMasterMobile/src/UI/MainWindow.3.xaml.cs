@@ -501,6 +501,8 @@ namespace ChoreoMasterMobile.UI
       var dialog = new NewChoreoWizard(choreo, this);
       if (dialog.ShowDialog() == true)
       {
+        // The dancers turn against the floor, as RotateFloor_Click keeps them.
+        choreo.Settings.DancerPosition = (FrontPosition)((4 - (int)choreo.Settings.FrontPosition) % 4);
         OpenChoreo(choreo);
         ChoreoPath = null;
         UndoStackCountSinceLastSave = 0;

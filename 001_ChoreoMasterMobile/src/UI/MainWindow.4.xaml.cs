@@ -353,9 +353,9 @@ namespace ChoreoMasterMobile.UI
         {
             PushUndo();
             UnOrRedoing += 1;
-            // Needs at least two scenes and one selected scene. The counter is lowered on this
-            // exit too, so increments and decrements stay paired.
-            if (SceneButtons.Items.Count < 2 || SceneButtons.SelectedItems.Count < 1)
+            // Needs one selected scene and one that stays. The counter is lowered on this exit
+            // too, so increments and decrements stay paired.
+            if (SceneButtons.Items.Count < 2 || SceneButtons.SelectedItems.Count < 1 || SceneButtons.SelectedItems.Count == SceneButtons.Items.Count)
             {
                 UnOrRedoing -= 1;
                 return;

@@ -96,20 +96,21 @@ namespace ChoreoMasterMobile.UI
 			RoleBox.SelectionChanged += RoleBox_SelectionChanged;
 			WaysBox.SelectionChanged += RefreshScene_SelectionChanged;
 
-			keyDict = new Dictionary<Key, Action>
+			keyDict = new Dictionary<Key, Func<bool>>
 			{
-				[Key.Escape] = UIElement_OnEscape,
-				[Key.H] = UIElement_OnH,
-				[Key.Z] = UIElement_OnZ,
-				[Key.Y] = UIElement_OnY,
-				[Key.Right] = UIElement_OnRight,
-				[Key.Left] = UIElement_OnLeft,
-				[Key.Pause] = UIElement_OnPause,
-				[Key.R] = UIElement_OnPause,
+				[Key.Escape] = () => When(ModifierKeys.None, UIElement_OnEscape),
+				[Key.H] = () => When(ModifierKeys.None, UIElement_OnH),
+				[Key.Z] = () => When(ModifierKeys.Control, UIElement_OnZ),
+				[Key.Y] = () => When(ModifierKeys.Control, UIElement_OnY),
+				[Key.Right] = () => When(ModifierKeys.None, UIElement_OnRight),
+				[Key.Left] = () => When(ModifierKeys.None, UIElement_OnLeft),
+				[Key.Pause] = () => When(ModifierKeys.None, UIElement_OnPause),
+				[Key.R] = () => When(ModifierKeys.None, UIElement_OnPause),
 				[Key.A] = () => SetLoopPoint(true),
 				[Key.B] = () => SetLoopPoint(false),
-				[Key.Space] = () => AudioPlay_Click(AudioPlayButton, null),
-				[Key.Enter] = SetSceneTimestampByKey
+				[Key.Space] = () => When(ModifierKeys.None, () => AudioPlay_Click(AudioPlayButton, null)),
+				// Scene times are set only while pictures and music are not linked.
+				[Key.Enter] = () => ToggleLinkButton.IsChecked != true && When(ModifierKeys.None, SetCurrentAudioTimeAsSceneTimestamp)
 			};
 			PreviewKeyDown += Window_KeyDown;
 			PreviewKeyDown += KeyDict_KeyDown;
@@ -476,17 +477,18 @@ namespace ChoreoMasterMobile.UI
 		/// <summary>
 		/// A and B set the start and end of the loop at the current music time.
 		/// </summary>
-		private void SetLoopPoint(bool isStart)
+		private bool SetLoopPoint(bool isStart)
 		{
 			if (Keyboard.Modifiers != ModifierKeys.None || !AudioTimeSlider.IsEnabled)
 			{
-				return;
+				return false;
 			}
 			if (isStart)
 				AudioTimeSlider.SelectionStart = Math.Min(AudioTimeSlider.Value, AudioTimeSlider.SelectionEnd);
 			else
 				AudioTimeSlider.SelectionEnd = Math.Max(AudioTimeSlider.Value, AudioTimeSlider.SelectionStart);
 			UpdateSelectedButtons();
+			return true;
 		}
 
 		/// <summary>
@@ -509,17 +511,22 @@ namespace ChoreoMasterMobile.UI
 			AudioRewind_Click(AudioPlayButton, null);
 		}
 
-		private void SetSceneTimestampByKey()
+		/// <summary>
+		/// Runs a shortcut's action when the modifiers fit, and tells whether it ran.
+		/// </summary>
+		private static bool When(ModifierKeys modifiers, Action action)
 		{
-			if (Keyboard.Modifiers == ModifierKeys.None && ToggleLinkButton.IsChecked != true)
+			if (Keyboard.Modifiers != modifiers)
 			{
-				SetCurrentAudioTimeAsSceneTimestamp();
+				return false;
 			}
+			action();
+			return true;
 		}
 
 		/// <summary>
 		/// The shortcuts of keyDict. While a text box has the focus, its keys stay its own; only
-		/// Ctrl combinations reach the window.
+		/// Ctrl combinations reach the window. A key counts as handled only when its shortcut acted.
 		/// </summary>
 		private void KeyDict_KeyDown(object sender, KeyEventArgs args)
 		{
@@ -531,8 +538,7 @@ namespace ChoreoMasterMobile.UI
 			{
 				return;
 			}
-			action();
-			args.Handled = true;
+			args.Handled = action();
 		}
 
 		private void OpenClick(object sender, RoutedEventArgs args)

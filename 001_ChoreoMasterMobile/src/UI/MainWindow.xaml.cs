@@ -92,7 +92,7 @@ namespace ChoreoMasterMobile.UI {
 		private Grid WindowGrid;
 		private bool IsAudioPlaying;
 		private bool isHelpMode;
-		private IDictionary<Key, Action> keyDict;
+		private IDictionary<Key, Func<bool>> keyDict;
 		private ColumnDefinition LeftColumn;
 		private Button MaxButton;
 		private MediaPlayer mediaPlayer;

@@ -40,6 +40,7 @@ namespace ChoreoMasterMobile.UI
 				var core = OldModel.Import(JsonConvert.SerializeObject(choreo));
 				var statistics = new StatisticGenerator(core, useTimestamps, core.Dancers.Keys);
 				panel.Add(
+					new Label { Content = $"{Resource.DurschnittspositionHorizontal}: {Horizontal(statistics.AveragePosition.X)}", FontWeight = FontWeights.Bold },
 					new Label { Content = $"{Resource.DurchschnittspositionVertikal}: {Vertical(statistics.AveragePosition.Y)}", FontWeight = FontWeights.Bold },
 					new Label { Content = $"{Resource.Gesamtweg}: {statistics.AverageTotalLength:0.00} m", FontWeight = FontWeights.Bold, Margin = new Thickness(0, 0, 0, 10) });
 				foreach (var dancer in core.Dancers.Values)
