@@ -235,7 +235,12 @@ namespace ChoreoMasterMobile.UI
 				Apply(selected.Union(LastAdded));
 			}
 
-			public void Remove(IEnumerable<int> indices) => Apply(selected.Except(indices));
+			public void Remove(IEnumerable<int> indices)
+			{
+				var removed = indices.ToList();
+				LastAdded = LastAdded.Except(removed).ToList();
+				Apply(selected.Except(removed));
+			}
 
 			private void Apply(IEnumerable<int> indices)
 			{
@@ -551,6 +556,9 @@ namespace ChoreoMasterMobile.UI
 				return;
 			}
 			drag.Result = Transform(drag, canvasPoint, modifiers.HasFlag(ModifierKeys.Shift), out var status);
+			// The scene holds the preview, so the ways and their curve points move as they will be
+			// committed; Escape writes the originals back.
+			Write(drag.Result);
 			foreach (var position in drag.Result)
 			{
 				var view = Dancers[DancerOf(position.Key)];
@@ -574,16 +582,22 @@ namespace ChoreoMasterMobile.UI
 			}
 			if (finished.Result != null)
 			{
-				Write(finished.Result);
-				mainWindow.PushBackupState(finished.Backup);
+				// Only a drag that changed a position is an undo step.
+				if (finished.Result.Any(p => Changed(p.Value, finished.Originals[p.Key])))
+				{
+					mainWindow.PushBackupState(finished.Backup);
+					mainWindow.RefreshSceneListboxItems();
+				}
 				mainWindow.RefreshScene();
-				mainWindow.RefreshSceneListboxItems();
 			}
 			else if (finished.SelectPairOnClick)
 			{
 				SelectPair(finished.Grabbed);
 			}
 		}
+
+		private static bool Changed(CoreModel.Position now, CoreModel.Position before) =>
+			now.Coords != before.Coords || now.Orientation != before.Orientation || now.Curve1 != before.Curve1 || now.Curve2 != before.Curve2;
 
 		private static double Ratio(double now, double before) => Math.Abs(before) < 1e-9 ? 1 : now / before;
 
@@ -623,7 +637,7 @@ namespace ChoreoMasterMobile.UI
 					var centre = originals.GetDistinctCoords().GetEnclosingCircle().Center;
 					var angle = (now - centre).GetAngle() - (start - centre).GetAngle();
 					var scale = shift ? 1 : Ratio((now - centre).Length(), (start - centre).Length());
-					status = string.Format(Resources._0010Drehung20Größe30, centre.X, centre.Y, -angle * 180 / Math.PI, scale * 100);
+					status = string.Format(Resources._0010Drehung20Größe30, centre.X, centre.Y, (-angle * 180 / Math.PI).AsNiceAngle(), scale * 100);
 					return Snap(Turn(originals, centre, angle, scale));
 				}
 				case TransformationType.TurnAroundDancer:
@@ -644,7 +658,7 @@ namespace ChoreoMasterMobile.UI
 					{
 						degrees = degrees.Round(22.5);
 					}
-					status = string.Format(Resources.Drehung00, -degrees);
+					status = string.Format(Resources.Drehung00, (-degrees).AsNiceAngle());
 					return Snap(Turn(originals, grabbed, degrees * Math.PI / 180, 1));
 				}
 				case TransformationType.Scale:
@@ -694,6 +708,7 @@ namespace ChoreoMasterMobile.UI
 			HideTemporaryHoverLines();
 			if (drag != null)
 			{
+				Write(drag.Originals);
 				drag = null;
 				mainWindow.RefreshScene();
 			}
@@ -769,14 +784,20 @@ namespace ChoreoMasterMobile.UI
 
 		/// <summary>
 		/// Turns the way to the next scene of the relevant dancers into a straight line, a simple
-		/// or a complex curve, as one undo step.
+		/// or a complex curve, as one undo step. False on the last scene, which has no way: the
+		/// curve box then shows the current ways again.
 		/// </summary>
-		public void SetSelectedDancersCurve(CurveType curveType)
+		public bool SetSelectedDancersCurve(CurveType curveType)
 		{
 			var next = mainWindow.GetNextScene();
-			if (next == null || curveType == CurveType.Ignore || curveType == CurveType.Undefined)
+			if (next == null)
 			{
-				return;
+				mainWindow.UpdateCurveType();
+				return false;
+			}
+			if (curveType == CurveType.Ignore || curveType == CurveType.Undefined)
+			{
+				return true;
 			}
 			mainWindow.PushUndo();
 			foreach (var position in GetRelevantPositions(mainWindow.CurrentScene))
@@ -796,6 +817,7 @@ namespace ChoreoMasterMobile.UI
 				}
 				Dancers[position.Dancer].RedrawLines();
 			}
+			return true;
 		}
 
 		#endregion
@@ -820,6 +842,7 @@ namespace ChoreoMasterMobile.UI
 				return;
 			}
 			Write(tool(positions));
+			mainWindow.RefreshSceneListboxItems();
 		}
 
 		/// <summary>

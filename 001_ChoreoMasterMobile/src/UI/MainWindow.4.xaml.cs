@@ -502,7 +502,10 @@ namespace ChoreoMasterMobile.UI
             {
                 return;
             }
-            Floor.SetSelectedDancersCurve(curveType);
+            if (!Floor.SetSelectedDancersCurve(curveType))
+            {
+                return;
+            }
             switch (curveType)
             {
                 case CurveType.Ignore:
