@@ -19,6 +19,14 @@ namespace ChoreoMasterMobile
         [STAThread]
         public static void Main(string[] args)
         {
+            // The store keeps the settings per version: a new version takes over the last one's.
+            if (Settings.Default.UpgradeRequired)
+            {
+                Settings.Default.Upgrade();
+                Settings.Default.UpgradeRequired = false;
+                Settings.Default.Save();
+            }
+
             // The UI texts are read in the chosen language from the first window on.
             var culture = new CultureInfo(Settings.Default.Language);
             Thread.CurrentThread.CurrentUICulture = culture;

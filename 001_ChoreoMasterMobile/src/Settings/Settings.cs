@@ -9,6 +9,17 @@ namespace ChoreoMasterSettings
 	{
 		public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+		/// <summary>
+		/// True until this version's settings have been carried over from the version before.
+		/// </summary>
+		[UserScopedSetting]
+		[DefaultSettingValue("True")]
+		public bool UpgradeRequired
+		{
+			get => (bool)this[nameof(UpgradeRequired)];
+			set => this[nameof(UpgradeRequired)] = value;
+		}
+
 		[UserScopedSetting]
 		[DefaultSettingValue("")]
 		public string LicenseName

@@ -569,7 +569,8 @@ namespace ChoreoMasterMobile.UI
 		}
 
 		/// <summary>
-		/// Starts the updater, which installs the downloaded update once the program has ended.
+		/// Starts the updater, which installs the downloaded update once the program has ended. It
+		/// runs as a copy, since it deletes the file it was started from.
 		/// </summary>
 		private void ProgramUpdatePanel_Click(object sender, MouseButtonEventArgs args)
 		{
@@ -577,7 +578,10 @@ namespace ChoreoMasterMobile.UI
 			{
 				return;
 			}
-			Process.Start(Path.Combine(Filesystem.GetAssemblyDirectoryPath(), "ChoreoMasterUpdater.exe"));
+			var updater = Path.Combine(Filesystem.GetAssemblyDirectoryPath(), "ChoreoMasterUpdater.exe");
+			var copy = Path.Combine(Filesystem.GetAssemblyDirectoryPath(), "ChoreoMasterUpdater.run.exe");
+			File.Copy(updater, copy, true);
+			Process.Start(copy);
 			// Already confirmed, so closing asks no more.
 			UndoStackCountSinceLastSave = 0;
 			Close();
