@@ -570,7 +570,8 @@ namespace ChoreoMasterMobile.UI
 		}
 
 		/// <summary>
-		/// Writes a drag into the scene as one undo step; a press without a drag is a click.
+		/// Ends a drag, already written into the scene by the preview, as one undo step; a press
+		/// without a drag is a click.
 		/// </summary>
 		public void DancerMouseUp(ModifierKeys modifiers)
 		{
