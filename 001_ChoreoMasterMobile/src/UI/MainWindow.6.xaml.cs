@@ -578,9 +578,9 @@ namespace ChoreoMasterMobile.UI
 			{
 				return;
 			}
-			var updater = Path.Combine(Filesystem.GetAssemblyDirectoryPath(), "ChoreoMasterUpdater.exe");
-			var copy = Path.Combine(Filesystem.GetAssemblyDirectoryPath(), "ChoreoMasterUpdater.run.exe");
-			File.Copy(updater, copy, true);
+			var folder = Filesystem.GetAssemblyDirectoryPath();
+			var copy = Path.Combine(folder, "ChoreoMasterUpdater.run.exe");
+			File.Copy(Path.Combine(folder, "ChoreoMasterUpdater.exe"), copy, true);
 			Process.Start(copy);
 			// Already confirmed, so closing asks no more.
 			UndoStackCountSinceLastSave = 0;
