@@ -303,7 +303,7 @@ namespace ChoreoMasterMobile
                                           layoutRectStepBoxes.Y,
                                           layoutRectStepBoxes.Width,
                                           layoutRectStepBoxes.Height),
-                    Resources.NächsteSchritte,
+                    pdfOptions.StepTextBoxes == PdfOptions.StepTextBoxOption.Before ? Resources.VorhergehendeSchritte : Resources.NächsteSchritte,
                     text,
                     colorScheme, isSmallLayout);
             }
@@ -1449,28 +1449,38 @@ namespace ChoreoMasterMobile
 
             // print all details for each position
             // position for every pair inline
-            double positionLineHeight = rectLayout.Height / gentlemen.Count;
-            // Zip pairs gentlemen and ladies by index and stops at the shorter list. Only if every
-            // pair shares a position is the compact form used, with the coordinates shown once
-            // between the two shortcuts. The loop reads ladies[i] for each gentleman, so ladies
-            // must have at least as many entries.
-            bool positionEquals = gentlemen.Zip(ladies, (g, l) => new { g, l }).All(p => p.g.EqualPosition(p.l));
-            for (int i = 0; i < gentlemen.Count; i++)
+            // One line per pair; the longer list sets the count, and a side without a dancer
+            // stays empty.
+            int lineCount = Math.Max(gentlemen.Count, ladies.Count);
+            double positionLineHeight = rectLayout.Height / lineCount;
+            // Zip pairs gentlemen and ladies by index. Only if both lists are equally long and
+            // every pair shares a position is the compact form used, with the coordinates shown
+            // once between the two shortcuts.
+            bool positionEquals = gentlemen.Count == ladies.Count && gentlemen.Zip(ladies, (g, l) => new { g, l }).All(p => p.g.EqualPosition(p.l));
+            for (int i = 0; i < lineCount; i++)
             {
                 string text = positionEquals
                     ? string.Format("{0}  {1} | {2}  {3}",
                     gentlemen[i].Dancer.Shortcut.PadLeft(2),
                     Math.Round(gentlemen[i].X, 2).ToString(pdfOptions.PositionFormatStringHorizontal.ToDescription()), Math.Round(gentlemen[i].Y, 2).ToString(pdfOptions.PositionFormatStringVertical.ToDescription()),
                     ladies[i].Dancer.Shortcut.PadLeft(2))
-                    : string.Format("{0}:{1}|{2}  {3}:{4}|{5}",
-                    gentlemen[i].Dancer.Shortcut.PadLeft(2),
-                    Math.Round(gentlemen[i].X, 2).ToString(pdfOptions.PositionFormatStringHorizontal.ToDescription()), Math.Round(gentlemen[i].Y, 2).ToString(pdfOptions.PositionFormatStringVertical.ToDescription()),
-                    ladies[i].Dancer.Shortcut.PadLeft(2),
-                    Math.Round(ladies[i].X, 2).ToString(pdfOptions.PositionFormatStringHorizontal.ToDescription()), Math.Round(ladies[i].Y, 2).ToString(pdfOptions.PositionFormatStringVertical.ToDescription()));
+                    : string.Format("{0}  {1}", GetSpecialPositionText(gentlemen, i, pdfOptions), GetSpecialPositionText(ladies, i, pdfOptions));
                 XRect rect = new XRect(rectLayout.Left, rectLayout.Top + (i * positionLineHeight), rectLayout.Width, positionLineHeight);
                 gfx.DrawString(text, fontMonospace,
                                new XSolidBrush(colorScheme.ColorPositionsBoxContentText), rect, XStringFormats.Center);
             }
+        }
+
+        /// <summary>
+        /// "shortcut:x|y" for the position at index i, or an empty string when the list is shorter.
+        /// </summary>
+        private static string GetSpecialPositionText(IList<Position> positions, int i, PdfOptions pdfOptions)
+        {
+            return i < positions.Count
+                ? string.Format("{0}:{1}|{2}",
+                    positions[i].Dancer.Shortcut.PadLeft(2),
+                    Math.Round(positions[i].X, 2).ToString(pdfOptions.PositionFormatStringHorizontal.ToDescription()), Math.Round(positions[i].Y, 2).ToString(pdfOptions.PositionFormatStringVertical.ToDescription()))
+                : string.Empty;
         }
 
         /// <summary>

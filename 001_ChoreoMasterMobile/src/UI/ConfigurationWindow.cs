@@ -284,7 +284,8 @@ namespace ChoreoMasterMobile.UI
 
             foreach (Role role in choreo.Roles)
             {
-                ListBoxItem roleItem = new ListBoxItem() { Content = role.Name };
+                ListBoxItem roleItem = new ListBoxItem();
+                roleItem.SetBinding(ContentControl.ContentProperty, new Binding("Name") { Source = role });
                 roleItem.Selected += (roleSender, roleArgs) =>
                 {
                     // Role names update on the default LostFocus trigger. Dancer names use
@@ -330,6 +331,9 @@ namespace ChoreoMasterMobile.UI
                             roleColor.setColorAction = newColor => dancer.Color = newColor;
                             // This triggers the setColorAction
                             roleColor.IsChecked = !dancer.Color.HasValue;
+                            // Checked does not fire when the box was already checked, so the
+                            // canvas state is set here as well.
+                            color.IsEnabled = dancer.Color.HasValue;
 
                             color.SetBinding(ColorCanvas.SelectedColorProperty, new Binding("Color") { Source = dancer});
                             color.Visibility = Visibility.Visible;
@@ -395,6 +399,7 @@ namespace ChoreoMasterMobile.UI
                             roleColor.setColorAction = newColor => newDancer.Color = newColor;
                             // This triggers the setColorAction
                             roleColor.IsChecked = !newDancer.Color.HasValue;
+                            color.IsEnabled = newDancer.Color.HasValue;
 
                             color.SetBinding(ColorCanvas.SelectedColorProperty, new Binding("Color") { Source = newDancer });
                             color.Visibility = Visibility.Visible;

@@ -170,6 +170,7 @@ namespace ChoreoMasterMobile.UI
 
         private void InfoOverlayTimer_Tick(object e, EventArgs a)
         {
+            InfoOverlayTimer.Stop();
             InfoOverlay.Visibility = Visibility.Collapsed;
         }
 

@@ -335,6 +335,11 @@ namespace ChoreoMasterMobile.UI
                                     labelMusicFileLength.Content = String.Format(Resource.Titellänge0, mediaPlayer.NaturalDuration.TimeSpan.ToString(@"mm\:ss\.ff"));
                                     mediaPlayer.Close();
                                 };
+                                mediaPlayer.MediaFailed += (a, b) =>
+                                {
+                                    labelMusicFileLength.Content = Resource.TitellängeKannNichtAusgelesenWerden;
+                                    mediaPlayer.Close();
+                                };
                             }
                             catch
                             {

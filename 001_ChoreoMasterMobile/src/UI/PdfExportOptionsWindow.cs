@@ -275,9 +275,8 @@ namespace ChoreoMasterMobile.UI
                 comboboxHighlightDancer.Items.Add(item);
             });
             comboboxHighlightDancer.SelectedValuePath = "Value";
-            // Starts with no selection, whatever highlightDancer currently holds. That value stays
-            // until the user picks an entry.
-            comboboxHighlightDancer.SelectedValue = null;
+            // Starts with the dancer that highlightDancer currently holds, like the other controls.
+            comboboxHighlightDancer.SelectedValue = ChangedPdfOptions.highlightDancer;
             comboboxHighlightDancer.SelectionChanged += (object sender, SelectionChangedEventArgs args) =>
             {
                 // The as-cast turns the null-valued "nobody" entry into a null highlightDancer

@@ -79,7 +79,9 @@ namespace ChoreoMasterMobile.UI
             middleButtons.Children.Add(okButton);
 
             Button cancelButton = new Button() { Content = ResourceLibrary.Resources.Abbrechen, Style = (Style)myResourceDictionary["cancelButton"], Margin = new Thickness(0, 2, 2, 2) };
-            cancelButton.Click += (sender, args) => { DialogResult = false; };
+            // The bound controls have already changed Settings.Default in memory, so cancel reads
+            // the saved values back.
+            cancelButton.Click += (sender, args) => { Settings.Default.Reload(); DialogResult = false; };
             middleButtons.Children.Add(cancelButton);
 
             middleButtons.SetValue(Grid.RowProperty, 1);

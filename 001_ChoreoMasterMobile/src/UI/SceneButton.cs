@@ -152,7 +152,8 @@ namespace ChoreoMasterMobile.UI
             removeSceneTimestamp.Click += (object sender, RoutedEventArgs args) =>
             {
                 scene.Timestamp = null;
-                Refresh();
+                // As with a changed timestamp, the order check of every later scene can change.
+                mainWindow.RefreshSceneListboxItemsTimestamps();
             };
 
             MenuItem editSceneSetAsFixedPositions = new MenuItem { Header = ResourceLibrary.Resources.SetzeBildAlsFixDefinierteMarkenPDFAusgabe };
@@ -169,7 +170,8 @@ namespace ChoreoMasterMobile.UI
                 else
                     scene.FixedPositions = true;
 
-                Refresh();
+                // Every selected item may have changed, so all of them are redrawn.
+                mainWindow.RefreshSceneListboxItems();
             };
 
             MenuItem editSceneSetAsFlyingPositions = new MenuItem { Header = ResourceLibrary.Resources.SetzeBildAlsDurchlaufendeMarkenKeinePDFAusgabe };
@@ -183,7 +185,7 @@ namespace ChoreoMasterMobile.UI
                 else
                     scene.FixedPositions = false;
 
-                Refresh();
+                mainWindow.RefreshSceneListboxItems();
             };
 
             // add dynamic context menu items

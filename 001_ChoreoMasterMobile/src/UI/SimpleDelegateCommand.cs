@@ -7,7 +7,7 @@ namespace ChoreoMasterMobile.UI
     public class SimpleDelegateCommand : ICommand
     {
         private Action<object> executeDelegate;
-        private bool _canExecute;
+        private bool _canExecute = true;
         /// <summary>
         /// Every assignment raises CanExecuteChanged, even when the value is unchanged.
         /// </summary>
@@ -24,7 +24,7 @@ namespace ChoreoMasterMobile.UI
         }
 
         /// <summary>
-        /// The parameter is ignored; the result is the stored flag, which starts false.
+        /// The parameter is ignored; the result is the stored flag, which starts true.
         /// </summary>
         public bool CanExecute(object parameter)
         {
