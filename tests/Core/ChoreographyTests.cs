@@ -125,6 +125,7 @@ namespace ChoreoMaster.Tests.Core
             Assert.Equal("Herr 1", choreo.Dancers[(DancerId)0].Name);
             Assert.Equal(1, changes);
             Assert.Equal(1, clone.Floor.MarginFront);
+            Assert.True(new Settings { MusicEditMode = true }.DeepClone().MusicEditMode);
         }
 
         [Fact]

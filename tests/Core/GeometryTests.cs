@@ -95,6 +95,12 @@ namespace ChoreoMaster.Tests.Core
             choreo.SceneList.Scenes.ElementAt(0).Timestamp = TimeSpan.Zero;
             choreo.SceneList.Scenes.ElementAt(1).Timestamp = TimeSpan.FromSeconds(4);
             Assert.Equal(1, new StatisticGenerator(choreo, true, dancers).AverageTotalLength, 9);
+
+            // Herr 1 stands 3.5 m left of the centre in scene 1 and 7 m in scene 2.
+            foreach (var position in choreo.SceneList.Scenes.ElementAt(1).Positions.ToList())
+                choreo.SceneList.Scenes.ElementAt(1).Positions[position.Key] = new Position(new Coords(position.Value.Coords.X * 2, 1));
+            var spread = new StatisticGenerator(choreo, false, dancers).DancerStatistics[(DancerId)0].AverageRelativePosition;
+            Assert.Equal(-Math.Sqrt((3.5 * 3.5 + 7 * 7) / 2), spread.X, 9);
         }
 
         [Fact]

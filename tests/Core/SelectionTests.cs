@@ -26,6 +26,9 @@ namespace ChoreoMaster.Tests.Core
 
             choreo.SelectedDancers.Set(Ids(0, 8));
             Assert.Equal("Herr 1, Dame 1", choreo.SelectedDancersDescription);
+            choreo.SelectedDancers.Remove(Ids(8));
+            Assert.Equal(new[] { 0, 8 }, Sorted(choreo.SelectedDancers.LastAddedDancers));
+            choreo.SelectedDancers.Add((DancerId)8);
             Assert.Equal(2, choreo.GetCurrentSelectedDancerPositions().Count);
             choreo.SelectedDancers.Set(choreo.Dancers.Keys);
             Assert.Equal("All Dancers", choreo.SelectedDancersDescription);
@@ -70,6 +73,7 @@ namespace ChoreoMaster.Tests.Core
 
             choreo.Settings.SelectionMode = SelectionMode.OnlyFirst;
             Assert.Equal(Enumerable.Range(0, 8), Sorted(select.AllDancers()));
+            Assert.Equal(new[] { 0, 1, 2, 3 }, Sorted(select.NearestHalf(new Coords(-3.5, 0))));
             Assert.Equal(new[] { 0, 1 }, Sorted(select.Block(new Coords(-3.5, 0)).Take(2)));
             choreo.Settings.SelectionMode = SelectionMode.OnlyLast;
             Assert.Equal(new[] { 8 }, Sorted(select.OnCoords(new Coords(-3.5, 0))));

@@ -42,8 +42,8 @@ namespace ChoreoMasterMobile.Core.Controller
                 .GroupBy(p => p.Value.Coords)
                 .OrderBy(p => p.Key % coords);
 
-            //get half of all
-            int count = Choreo.SceneList.CurrentScene.Positions.Count / 2;
+            //get half of all dancers that the role filter allows
+            int count = Choreo.GetCurrentAllDancerPositions().Count(p => this.FilterByRole(p.Key)) / 2;
             // With one dancer, count is 0 and the loop still adds the nearest spot before
             // stopping.
             List<DancerId> result = new List<DancerId>();
@@ -54,8 +54,7 @@ namespace ChoreoMasterMobile.Core.Controller
                 result.AddRange(group.Select(p => p.Key));
 
                 // Whole spots are added, so several dancers sharing one spot can push the result
-                // past half. Filtered-out roles still count toward the half, since count comes
-                // from every position.
+                // past half.
                 if (result.Count >= count)
                 {
                     break;

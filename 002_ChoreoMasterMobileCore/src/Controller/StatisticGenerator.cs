@@ -66,20 +66,20 @@ namespace ChoreoMasterMobile.Core.Controller
                 var stat = new DancerStatistic();
                 DancerStatistics[d] = stat;
                 stat.AveragePosition = Scenes.Average(s => s.Coords[d]);
-                stat.AverageRelativePosition = Scenes.Average(s => (s.Coords[d] - s.AveragePosition).GetSquareRootedKeepSign())
-                    .GetSquaredKeepSign();
+                // Signed root mean square of the offset from the scene centre, as for the origin.
+                stat.AverageRelativePosition = Scenes.Average(s => (s.Coords[d] - s.AveragePosition).GetSquaredKeepSign())
+                    .GetSquareRootedKeepSign();
                 stat.TotalLength = Scenes.Sum(s => s.WaysFromHere[d].Length());
                 // The count includes scenes whose way is the origin, so it can be larger than the
                 // number of moves.
                 stat.AverageLength = stat.TotalLength / Scenes.Count();
                 var lengthFactors = Scenes.Select(s => s.LengthFactors[d]);
                 var shorterWayFactors = lengthFactors.Where(f => f < 0);
-                // Negative factors give a root mean square, while the positive ones below stay a
-                // mean square without the root.
+                // Negative and positive factors each give a root mean square.
                 stat.ShorterWayFactor =
                     shorterWayFactors.Any() ? shorterWayFactors.Average(f => f.Square()).SquareRoot() : 0;
                 var longerWayFactors = lengthFactors.Where(f => f > 0);
-                stat.LongerWayFactor = longerWayFactors.Any() ? longerWayFactors.Average(f => f.Square()) : 0;
+                stat.LongerWayFactor = longerWayFactors.Any() ? longerWayFactors.Average(f => f.Square()).SquareRoot() : 0;
                 // Root mean square of the change between consecutive factors. Factors 1 and -1
                 // give 2. Fewer than two scenes give 0.
                 stat.Difficulty = lengthFactors.Count() < 2

@@ -25,7 +25,7 @@ namespace ChoreoMasterMobile.Core.Json
         {
             // FileMode.Open throws if the file does not exist; the reader disposes the stream when
             // the block ends.
-            using (var sr = new StreamReader(new FileStream(loadFilePath, FileMode.Open)))
+            using (var sr = new StreamReader(new FileStream(loadFilePath, FileMode.Open, FileAccess.Read)))
             {
                 var imported = Import(sr.ReadToEnd());
 

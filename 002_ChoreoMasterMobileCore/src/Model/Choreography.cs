@@ -215,7 +215,7 @@ namespace ChoreoMasterMobile.Core.Model
 
         public static Choreography LoadFromFile(string loadFilePath)
         {
-            using (var fileStream = new FileStream(loadFilePath, FileMode.Open))
+            using (var fileStream = new FileStream(loadFilePath, FileMode.Open, FileAccess.Read))
             using (var reader = new StreamReader(fileStream))
             {
                 var content = reader.ReadToEnd();

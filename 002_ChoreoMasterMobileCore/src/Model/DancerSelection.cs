@@ -136,8 +136,9 @@ namespace ChoreoMasterMobile.Core.Model
             var addedDancers = dancerIndices.Except(Selected).ToList();
             var removedDancers = Selected.Except(dancerIndices).ToList();
 
-            // The old set is replaced only after both differences are computed from it.
-            Selected = dancerIndicesSet;
+            // The old set is replaced only after both differences are computed from it. Selected
+            // gets its own copy, so a later Remove leaves LastAdded unchanged.
+            Selected = new HashSet<DancerId>(dancerIndicesSet);
 
             // Setting the same ids again returns false and raises nothing, though LastAdded is
             // still replaced.

@@ -353,6 +353,7 @@ namespace ChoreoMasterMobile.Core.Model
                 DefaultDancerColor = this.DefaultDancerColor,
                 DancerSize = this.DancerSize,
                 DancerSelectionThickness = this.DancerSelectionThickness,
+                MusicEditMode = this.MusicEditMode,
 
                 MusicPathAbsolute = this.MusicPathAbsolute,
                 MusicPathRelative = this.MusicPathRelative,
