@@ -374,7 +374,9 @@ namespace ChoreoMasterMobile.Data
 
         public override int GetHashCode(Position obj)
         {
-            return ((391 + obj.X.GetHashCode()) * 23 + obj.Y.GetHashCode());
+            // Equals allows a small tolerance, so equal positions can differ in any value that a
+            // hash is taken from. Only a hash shared by all positions agrees with it.
+            return 0;
         }
     }
 }

@@ -48,6 +48,10 @@ namespace ChoreoMaster.Tests.Core
             Assert.Equal(new[] { 0, 1, 2, 8, 9, 10 }, Sorted(select.InRectangle(new Rectangle { Left = -4, Right = -1, Bottom = -1, Top = 1 })));
             Assert.Equal(new[] { 0, 1, 2, 3, 8, 9, 10, 11 }, Sorted(select.NearestHalf(left)));
             Assert.Equal(new[] { 0, 2, 4, 6, 8, 10, 12, 14 }, Sorted(select.EverySecond(left)));
+            // A rounding error apart is still the same spot.
+            choreo.SceneList.CurrentScene.Positions[(DancerId)8] = new Position(new Coords(-3.5 + 1e-9, 0));
+            Assert.Equal(new[] { 0, 2, 4, 6, 8, 10, 12, 14 }, Sorted(select.EverySecond(left)));
+            choreo.SceneList.CurrentScene.Positions[(DancerId)8] = new Position(left);
 
             choreo.SelectedDancers.Add((DancerId)0);
             Assert.Equal(15, select.Unselected().Count());

@@ -97,8 +97,10 @@ namespace ChoreoMasterMobile.Core.Model
 
         public override int GetHashCode()
         {
-            // Combines the two RoundToInt results as X * 23 + Y.
-            return (int)X.RoundToInt() * 23 + (int)Y.RoundToInt();
+            // == allows a small tolerance, so equal coords can lie on either side of any rounding
+            // step (-3.5 and -3.4999999 round apart). Only a hash shared by all coords agrees
+            // with it.
+            return 0;
         }
 
         /// <summary>
