@@ -73,7 +73,8 @@ namespace ChoreoMasterUpdater {
 					} catch { }
 				}
 				try {
-					if (File.Exists(exePath + ".bak")) {
+					// The backup goes only once a program stands in its place again.
+					if (File.Exists(exePath) && File.Exists(exePath + ".bak")) {
 						File.Delete(exePath + ".bak");
 					}
 				} catch { }
