@@ -1645,8 +1645,8 @@ namespace ChoreoMasterMobile
             // The lists are seeded with the floor edges, so positions lying on the boundary get no
             // side label. The lists are shared across all roles of one floor, so each coordinate
             // value is labelled once. Matching is exact double equality.
-            List<double> allreadyPrintedBorderNumbersX = new List<double> { floor.SizeLeft * -1, floor.SizeRight };
-            List<double> allreadyPrintedBorderNumbersY = new List<double> { floor.SizeBack * -1, floor.SizeFront };
+            List<double> alreadyPrintedBorderNumbersX = new List<double> { floor.SizeLeft * -1, floor.SizeRight };
+            List<double> alreadyPrintedBorderNumbersY = new List<double> { floor.SizeBack * -1, floor.SizeFront };
 
             // Each dancer is a one-unit square centred on its position. Y is subtracted, so
             // positive Y is drawn upward. FrontBottom negates both axes, matching the 180° turn of
@@ -1669,7 +1669,7 @@ namespace ChoreoMasterMobile
                     foreach (Position position in currentScene.Positions.Where(p => p.Dancer.Role.Name == focusedDancer.Role.Name))
                     {
                         XRect dancerRect = calculateDancerRect(position);
-                        DrawFloorDancerBorderNumber(pdfOptions, gfx, layoutFloorRect, fontSizeBorderNumber, allreadyPrintedBorderNumbersX, allreadyPrintedBorderNumbersY, position, dancerRect);
+                        DrawFloorDancerBorderNumber(pdfOptions, gfx, layoutFloorRect, fontSizeBorderNumber, alreadyPrintedBorderNumbersX, alreadyPrintedBorderNumbersY, position, dancerRect);
                         DrawFloorDancer(pdfOptions, gfx, dancerRect, lastScene, nextScene, iconicMode, colorScheme, factorPositionToLayout, centerLayoutX, centerLayoutY, idxName, position, focusedDancer == position.Dancer);
                     }
                 }
@@ -1680,7 +1680,7 @@ namespace ChoreoMasterMobile
                     foreach (Position position in currentScene.Positions.Where(p => p.Dancer.Role.Name == roles.OrderBy(r => r.ZIndex).ToList()[idxName].Name))
                     {
                         XRect dancerRect = calculateDancerRect(position);
-                        DrawFloorDancerBorderNumber(pdfOptions, gfx, layoutFloorRect, fontSizeBorderNumber, allreadyPrintedBorderNumbersX, allreadyPrintedBorderNumbersY, position, dancerRect);
+                        DrawFloorDancerBorderNumber(pdfOptions, gfx, layoutFloorRect, fontSizeBorderNumber, alreadyPrintedBorderNumbersX, alreadyPrintedBorderNumbersY, position, dancerRect);
                         DrawFloorDancer(pdfOptions, gfx, dancerRect, lastScene, nextScene, iconicMode, colorScheme, factorPositionToLayout, centerLayoutX, centerLayoutY, idxName, position, focusedDancer == position.Dancer);
                     }
                 }
@@ -1726,16 +1726,16 @@ namespace ChoreoMasterMobile
         /// <param name="gfx"></param>
         /// <param name="rectFloor"></param>
         /// <param name="fontSizeBorderNumber"></param>
-        /// <param name="allreadyPrintedBorderNumbersX"></param>
-        /// <param name="allreadyPrintedBorderNumbersY"></param>
+        /// <param name="alreadyPrintedBorderNumbersX"></param>
+        /// <param name="alreadyPrintedBorderNumbersY"></param>
         /// <param name="position"></param>
         /// <param name="dancerRect"></param>
         private static void DrawFloorDancerBorderNumber(PdfOptions pdfOptions,
             XGraphics gfx,
             XRect rectFloor,
             double fontSizeBorderNumber,
-            List<double> allreadyPrintedBorderNumbersX,
-            List<double> allreadyPrintedBorderNumbersY,
+            List<double> alreadyPrintedBorderNumbersX,
+            List<double> alreadyPrintedBorderNumbersY,
             Position position,
             XRect dancerRect)
         {
@@ -1749,7 +1749,7 @@ namespace ChoreoMasterMobile
                 // Zero lies on the centre line and is not labelled. The label shows the absolute
                 // value with format 0.##, e.g. 1.333 gives "1.33" and 2 gives "2". −2 and 2 are
                 // tracked separately but print the same text.
-                if (position.X != 0 && !allreadyPrintedBorderNumbersX.Contains(position.X))
+                if (position.X != 0 && !alreadyPrintedBorderNumbersX.Contains(position.X))
                 {
                     // X labels go at the top and bottom edges, in the dancer's column.
                     gfx.DrawString(string.Format("{0:0.##}", Math.Abs(position.X)),
@@ -1764,9 +1764,9 @@ namespace ChoreoMasterMobile
                         new XRect(dancerRect.X, rectFloor.Bottom - dancerRect.Height,
                         dancerRect.Width, dancerRect.Height),
                         XStringFormats.BottomCenter);
-                    allreadyPrintedBorderNumbersX.Add(position.X);
+                    alreadyPrintedBorderNumbersX.Add(position.X);
                 }
-                if (position.Y != 0 && !allreadyPrintedBorderNumbersY.Contains(position.Y))
+                if (position.Y != 0 && !alreadyPrintedBorderNumbersY.Contains(position.Y))
                 {
                     // Y labels go at the left and right edges, in the dancer's row, inset 2 pt.
                     gfx.DrawString(string.Format("{0:0.##}", Math.Abs(position.Y)),
@@ -1779,7 +1779,7 @@ namespace ChoreoMasterMobile
                         new XRect(rectFloor.Right - dancerRect.Width - 2, dancerRect.Y,
                         dancerRect.Width, dancerRect.Height),
                         XStringFormats.CenterRight);
-                    allreadyPrintedBorderNumbersY.Add(position.Y);
+                    alreadyPrintedBorderNumbersY.Add(position.Y);
                 }
             }
         }

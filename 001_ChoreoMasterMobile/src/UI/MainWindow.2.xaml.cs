@@ -96,11 +96,11 @@ namespace ChoreoMasterMobile.UI {
 		}
 		public void RefreshSceneListboxItemsTimestamps() {
 			// trigger refresh TextBlocks
-			bool somethingIsSrongWid8Timestamps = false;
+			bool somethingIsWrongWithTimestamps = false;
 			foreach(SceneButton btn in SceneButtons.Items.SourceCollection.Cast<SceneButton>()) {
-				somethingIsSrongWid8Timestamps |= btn.RefreshTimestamp();
+				somethingIsWrongWithTimestamps |= btn.RefreshTimestamp();
 			}
-			if(somethingIsSrongWid8Timestamps)
+			if(somethingIsWrongWithTimestamps)
 				DisplayInfoOverlay("Fehler in den Zeitstempeln der Bilder", true, 1200);
 		}
 

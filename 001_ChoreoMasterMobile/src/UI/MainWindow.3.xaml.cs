@@ -456,7 +456,7 @@ namespace ChoreoMasterMobile.UI
     //Event-Methoden
     private void WindowClosing(object sender, CancelEventArgs args)
     {
-      if (ShutdownFode() != MessageBoxResult.Yes)
+      if (ConfirmShutdown() != MessageBoxResult.Yes)
       {
         args.Cancel = true;
         return;
@@ -587,7 +587,7 @@ namespace ChoreoMasterMobile.UI
       }
     }
 
-    private MessageBoxResult ShutdownFode()
+    private MessageBoxResult ConfirmShutdown()
     {
       if (UndoStackCountSinceLastSave == 0)
       {

@@ -64,7 +64,7 @@ namespace ChoreoMasterMobile.UI
             });
         }
 
-        private void mediaPlayer_MediaOpened(object a, EventArgs b)
+        private void mediaPlayer_MediaOpened(object sender, EventArgs args)
         {
             Dispatcher.Invoke(() =>
             {
@@ -84,7 +84,7 @@ namespace ChoreoMasterMobile.UI
             });
         }
 
-        private void mediaPlayer_MediaEnded(object a, EventArgs b)
+        private void mediaPlayer_MediaEnded(object sender, EventArgs args)
         {
             Dispatcher.Invoke(() =>
             {
@@ -110,7 +110,7 @@ namespace ChoreoMasterMobile.UI
             }
         }
 
-        private void TextBefore_MouseEnter(object a, MouseEventArgs __)
+        private void TextBefore_MouseEnter(object sender, MouseEventArgs args)
         {
             // Without a previous scene, the hint also says that the first scene has no earlier
             // steps.
@@ -119,12 +119,12 @@ namespace ChoreoMasterMobile.UI
                 : ResourceLibrary.Resources.VorhergehendeSchritte;
         }
 
-        private void TextAfter_MouseEnter(object a, MouseEventArgs __)
+        private void TextAfter_MouseEnter(object sender, MouseEventArgs args)
         {
             TextAfter.Watermark = ResourceLibrary.Resources.NächsteSchritte;
         }
 
-        private void Window_KeyDown(object a, KeyEventArgs args)
+        private void Window_KeyDown(object sender, KeyEventArgs args)
         {
             if (Keyboard.Modifiers == ModifierKeys.Control)
             {
@@ -162,13 +162,13 @@ namespace ChoreoMasterMobile.UI
             UpdateMovement();
         }
 
-        private void InfoOverlayTimer_Tick(object e, MouseButtonEventArgs a)
+        private void InfoOverlayTimer_Tick(object sender, MouseButtonEventArgs args)
         {
             InfoOverlayTimer.Stop();
             InfoOverlay.Visibility = Visibility.Collapsed;
         }
 
-        private void InfoOverlayTimer_Tick(object e, EventArgs a)
+        private void InfoOverlayTimer_Tick(object sender, EventArgs args)
         {
             InfoOverlayTimer.Stop();
             InfoOverlay.Visibility = Visibility.Collapsed;

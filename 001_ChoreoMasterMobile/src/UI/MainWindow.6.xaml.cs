@@ -574,7 +574,7 @@ namespace ChoreoMasterMobile.UI
 		/// </summary>
 		private void ProgramUpdatePanel_Click(object sender, MouseButtonEventArgs args)
 		{
-			if (ShutdownFode() != MessageBoxResult.Yes)
+			if (ConfirmShutdown() != MessageBoxResult.Yes)
 			{
 				return;
 			}

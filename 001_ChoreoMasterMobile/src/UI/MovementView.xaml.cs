@@ -18,9 +18,9 @@ namespace ChoreoMasterMobile.UI
         public Border Border;
 
 
-        public delegate void MovementChangeHander();
+        public delegate void MovementChangeHandler();
 
-        public event MovementChangeHander MovementChanged;
+        public event MovementChangeHandler MovementChanged;
 
         public const double CanvasHeight = 2;
 
@@ -68,7 +68,7 @@ namespace ChoreoMasterMobile.UI
         private Path Curve;
         private Vector? dragOffset;
         private Label DifferentMovementLabel;
-        private int IntermeditateStep;
+        private int IntermediateStep;
 
         public MovementView()
         {
@@ -412,12 +412,12 @@ namespace ChoreoMasterMobile.UI
 
         /// <summary>
         /// Rebuilds the Bezier from the fixed StartPoint and EndPoint, using Point1 and Point2 as
-        /// control points. It is skipped while IntermeditateStep is 1 or more, so a caller can set
+        /// control points. It is skipped while IntermediateStep is 1 or more, so a caller can set
         /// both points and redraw only once.
         /// </summary>
         private void RefreshCurveData()
         {
-            if (IntermeditateStep < 1)
+            if (IntermediateStep < 1)
             {
                 PathGeometry pathGeometry = new PathGeometry(new List<PathFigure>
                 {
@@ -432,15 +432,15 @@ namespace ChoreoMasterMobile.UI
 
         private void ResetCurve()
         {
-            // Raising IntermeditateStep around the Point1 assignment stops its setter from
+            // Raising IntermediateStep around the Point1 assignment stops its setter from
             // rebuilding the curve with the old Point2. The curve is then built once, when Point2
             // is set. During construction Point2 would still be (0,0) at that moment.
-            IntermeditateStep++;
+            IntermediateStep++;
             // The default control points sit one third along from each end, toward each other
             // along the diagonal. Point1 is at about (0.333, 1.167) and Point2 at about (0.667,
             // 0.833).
             Point1 = new Point(StartPoint.X + (1d/3), StartPoint.Y - (1d/3));
-            IntermeditateStep--;
+            IntermediateStep--;
             Point2 = new Point(EndPoint.X - (1d/3), EndPoint.Y + (1d/3));
         }
 
@@ -464,11 +464,11 @@ namespace ChoreoMasterMobile.UI
                 {
                     // Point1 is set with redraw suppressed so the curve is built once, after
                     // Point2 is also loaded.
-                    IntermeditateStep++;
+                    IntermediateStep++;
                     // This is the same flip as in SaveInPositions, and it is its own inverse:
                     // canvasY = StartPoint.Y - stored, so a stored 0.25 gives canvas Y 1.25.
                     Point1 = new Point((double)firstPosition.Movement1X, StartPoint.Y - (double)firstPosition.Movement1Y);
-                    IntermeditateStep--;
+                    IntermediateStep--;
                     Point2 = new Point((double)firstPosition.Movement2X, StartPoint.Y - (double)firstPosition.Movement2Y);
                 }
                 else

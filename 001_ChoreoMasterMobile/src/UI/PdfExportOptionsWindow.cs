@@ -180,10 +180,10 @@ namespace ChoreoMasterMobile.UI
         {
             // Four rows of label and control. Column 0 sizes to the widest label, and column 1
             // takes the rest.
-            var layoutGrid1 = new Grid();
-            layoutGrid1.AddRowDefinitions(4);
-            layoutGrid1.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
-            layoutGrid1.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
+            var layoutGrid = new Grid();
+            layoutGrid.AddRowDefinitions(4);
+            layoutGrid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
+            layoutGrid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
 
             /*
              * Page layout combobox
@@ -208,7 +208,7 @@ namespace ChoreoMasterMobile.UI
                 ChangedPdfOptions.pageLayout = (PdfOptions.PageLayout)comboboxPageLayout.SelectedValue;
             };
             /*
-             * End page layout combobux
+             * End page layout combobox
              */
 
             /*
@@ -234,7 +234,7 @@ namespace ChoreoMasterMobile.UI
             /*
              * Set bitmap fixed
              */
-            var labelBitampFIxed = new Label { Content = ResourceLibrary.Resources.NurBilderMitFixenMarkenDrucken };
+            var labelBitmapFixed = new Label { Content = ResourceLibrary.Resources.NurBilderMitFixenMarkenDrucken };
             var checkboxBitmapFixed = new CheckBox
             {
                 VerticalAlignment = VerticalAlignment.Center,
@@ -286,12 +286,12 @@ namespace ChoreoMasterMobile.UI
             /*
              * End Highlight Dancer
              */
-            layoutGrid1.AddInRow(0, 0, labelPageLayout, comboboxPageLayout);
-            layoutGrid1.AddInRow(1, 0, labelLayoutScheme, comboboxLayoutScheme);
-            layoutGrid1.AddInRow(2, 0, labelBitampFIxed, checkboxBitmapFixed);
-            layoutGrid1.AddInRow(3, 0, labelMarkHighlightDancer, comboboxHighlightDancer);
+            layoutGrid.AddInRow(0, 0, labelPageLayout, comboboxPageLayout);
+            layoutGrid.AddInRow(1, 0, labelLayoutScheme, comboboxLayoutScheme);
+            layoutGrid.AddInRow(2, 0, labelBitmapFixed, checkboxBitmapFixed);
+            layoutGrid.AddInRow(3, 0, labelMarkHighlightDancer, comboboxHighlightDancer);
 
-            foreach (FrameworkElement fe in layoutGrid1.Children)
+            foreach (FrameworkElement fe in layoutGrid.Children)
             {
                 // Labels get a fixed 20-unit gap to their control, and every row gets 8 units
                 // below it. Left and Top are kept, so the checkboxes keep their 10/2 offset. The
@@ -302,7 +302,7 @@ namespace ChoreoMasterMobile.UI
             // height.
             var layoutScroller = new ScrollViewer
             {
-                Content = layoutGrid1,
+                Content = layoutGrid,
             };
             return layoutScroller;
         }
@@ -312,10 +312,10 @@ namespace ChoreoMasterMobile.UI
          */
         private UIElement FloorConfig()
         {
-            var floorGrid1 = new Grid();
-            floorGrid1.AddRowDefinitions(5);
-            floorGrid1.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
-            floorGrid1.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
+            var floorGrid = new Grid();
+            floorGrid.AddRowDefinitions(5);
+            floorGrid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
+            floorGrid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
 
             /*
              * Front direction
@@ -434,22 +434,22 @@ namespace ChoreoMasterMobile.UI
                 // Written on every spin, so the option always matches what the spinner shows.
                 ChangedPdfOptions.DancerTransparency = current;
             });
-            floorGrid1.AddInRow(0, 0, labelFrontTop, comboboxFrontTop);
-            floorGrid1.AddInRow(1, 0, labelCenterLines, comboboxCenterLines);
-            floorGrid1.AddInRow(2, 0, labelFloorGrid, checkboxFloorGrid);
-            floorGrid1.AddInRow(3, 0, labelPositionAtSide, checkboxPositionAtSide);
-            floorGrid1.AddInRow(4, 0, labelDancerTransparency, spinnerDancerTransparency);
+            floorGrid.AddInRow(0, 0, labelFrontTop, comboboxFrontTop);
+            floorGrid.AddInRow(1, 0, labelCenterLines, comboboxCenterLines);
+            floorGrid.AddInRow(2, 0, labelFloorGrid, checkboxFloorGrid);
+            floorGrid.AddInRow(3, 0, labelPositionAtSide, checkboxPositionAtSide);
+            floorGrid.AddInRow(4, 0, labelDancerTransparency, spinnerDancerTransparency);
             /*
              * End Dancer transparency
              */
 
-            foreach (FrameworkElement fe in floorGrid1.Children)
+            foreach (FrameworkElement fe in floorGrid.Children)
             {
                 fe.Margin = new Thickness { Left = fe.Margin.Left, Top = fe.Margin.Top, Right = fe.GetType() == typeof(Label) ? 20.0 : fe.Margin.Right, Bottom = 8 };
             }
             var floorScroller = new ScrollViewer
             {
-                Content = floorGrid1
+                Content = floorGrid
             };
             return floorScroller;
         }
@@ -663,10 +663,10 @@ namespace ChoreoMasterMobile.UI
          */
         private UIElement StepsConfig()
         {
-            var stepsGrid1 = new Grid();
-            stepsGrid1.AddRowDefinitions(3);
-            stepsGrid1.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
-            stepsGrid1.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
+            var stepsGrid = new Grid();
+            stepsGrid.AddRowDefinitions(3);
+            stepsGrid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(0, GridUnitType.Auto) });
+            stepsGrid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
 
             /*
              * Step textboxes
@@ -740,17 +740,17 @@ namespace ChoreoMasterMobile.UI
             * End Connection to next step
             */
 
-            stepsGrid1.AddInRow(0, 0, labelStepTextBoxes, comboboxStepTextBoxes);
-            stepsGrid1.AddInRow(1, 0, labelConnectionFromLast, checkboxConnectionFromLast);
-            stepsGrid1.AddInRow(2, 0, labelConnectionToNext, checkboxConnectionToNext);
+            stepsGrid.AddInRow(0, 0, labelStepTextBoxes, comboboxStepTextBoxes);
+            stepsGrid.AddInRow(1, 0, labelConnectionFromLast, checkboxConnectionFromLast);
+            stepsGrid.AddInRow(2, 0, labelConnectionToNext, checkboxConnectionToNext);
 
-            foreach (FrameworkElement fe in stepsGrid1.Children)
+            foreach (FrameworkElement fe in stepsGrid.Children)
             {
                 fe.Margin = new Thickness { Left = fe.Margin.Left, Top = fe.Margin.Top, Right = fe.GetType() == typeof(Label) ? 20.0 : fe.Margin.Right, Bottom = 8 };
             }
             var stepsScroller = new ScrollViewer
             {
-                Content = stepsGrid1,
+                Content = stepsGrid,
             };
             return stepsScroller;
         }
