@@ -1,8 +1,5 @@
 using ChoreoMasterMobile.Core.Model;
 
-#pragma warning disable IDE1006
-#pragma warning restore IDE1006
-
 namespace ChoreoMasterMobile.Core.Interfaces
 {
 	/// <summary>

@@ -1,6 +1,3 @@
-#pragma warning disable IDE1006
-#pragma warning restore IDE1006
-
 namespace ChoreoMasterMobile.Core.Interfaces
 {
     /// <summary>

@@ -1,8 +1,3 @@
-#pragma warning disable IDE1006
-#pragma warning restore IDE1006
-#pragma warning disable CA1822
-#pragma warning restore CA1822
-
 namespace ChoreoMasterMobile.Core.Model
 {
 	/// <summary>

@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 
-#pragma warning disable IDE1006
-#pragma warning restore IDE1006
-
 namespace ChoreoMasterMobile.Core.Model
 {
 	/// <summary>

@@ -1,8 +1,5 @@
 using ChoreoMasterMobile.Core.Interfaces;
 
-#pragma warning disable IDE1006
-#pragma warning restore IDE1006
-
 // ATTENTION: DEPRECATED
 
 namespace ChoreoMasterMobile.Core.Helper.Deprecated
