@@ -57,7 +57,7 @@ namespace ChoreoMasterMobile.Core.Helper
         /// <summary>
         /// A zero divider returns 1, not infinity or NaN.
         /// </summary>
-        public static double DivideSave(this double value, double divider) { return divider == 0 ? 1 : (value / divider); }
+        public static double DivideSafe(this double value, double divider) { return divider == 0 ? 1 : (value / divider); }
 
     }
 }

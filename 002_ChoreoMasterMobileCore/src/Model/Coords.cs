@@ -52,7 +52,7 @@ namespace ChoreoMasterMobile.Core.Model
         // Vector division by scalar 
         public static Coords operator /(Coords p, double div)
         {
-            return new Coords(p.X.DivideSave(div), p.Y.DivideSave(div));
+            return new Coords(p.X.DivideSafe(div), p.Y.DivideSafe(div));
         }
 
         // equality operator
@@ -157,7 +157,7 @@ namespace ChoreoMasterMobile.Core.Model
         /// </summary>
         public Coords ScalingFrom(Coords origin)
         {
-            return new Coords(X.DivideSave(origin.X), Y.DivideSave(origin.Y));
+            return new Coords(X.DivideSafe(origin.X), Y.DivideSafe(origin.Y));
         }
 
         /// <summary>
