@@ -165,49 +165,49 @@ namespace ChoreoMasterMobile.Data {
       /// <summary>
       /// Defaults to Normal, the first enum member, and therefore to the default ColorScheme.
       /// </summary>
-      public PdfOptions.ColorOption colorOption;
+      public ColorOption colorOption;
 
       /// <summary>
       /// Throws KeyNotFoundException if colorOption holds a value with no entry in _colorSchemes.
       /// Each ColorOption member is currently registered there, so a new member needs a matching
       /// scheme.
       /// </summary>
-      public PdfOptions.ColorScheme SelectedColorScheme => this._colorSchemes[this.colorOption];
+      public ColorScheme SelectedColorScheme => this._colorSchemes[this.colorOption];
 
       public Dancer highlightDancer;
 
       //Floor-Page
-      public PdfOptions.PageLayout pageLayout = PdfOptions.PageLayout.OneFloorStepsBottomPositionsRight;
+      public PageLayout pageLayout = PageLayout.OneFloorStepsBottomPositionsRight;
 
       /// <summary>
       /// Defaults to BigCross, the first member.
       /// </summary>
-      public PdfOptions.CenterOption centerOption;
+      public CenterOption centerOption;
       public bool showLineFromLast;
       public bool showLineToNext;
       /// <summary>
       /// Defaults to Both, the first member.
       /// </summary>
-      public PdfOptions.ShowPositionBoxes ShowPositionBox;
+      public ShowPositionBoxes ShowPositionBox;
 
       public bool FrontBottom;
 
       /// <summary>PdfOptions.ColorOption As KeyValue</summary>
-      private IDictionary<PdfOptions.ColorOption, PdfOptions.ColorScheme> _colorSchemes =
-         new Dictionary<PdfOptions.ColorOption, PdfOptions.ColorScheme>() {
+      private IDictionary<ColorOption, ColorScheme> _colorSchemes =
+         new Dictionary<ColorOption, ColorScheme>() {
             {
-               PdfOptions.ColorOption.Normal,
-               new PdfOptions.ColorScheme()
+               ColorOption.Normal,
+               new ColorScheme()
             },
             {
-               PdfOptions.ColorOption.Simple,
-               new PdfOptions.ColorScheme()
+               ColorOption.Simple,
+               new ColorScheme()
                {
-                  ColorToplineCreditsText = PdfOptions.ColorScheme.ColorMimeNo,
+                  ColorToplineCreditsText = ColorScheme.ColorMimeNo,
                   ColorToplineCreditsBackground = XColors.Transparent,
-                  ColorBottomlineLicenseText = PdfOptions.ColorScheme.ColorMimeNo,
+                  ColorBottomlineLicenseText = ColorScheme.ColorMimeNo,
                   ColorBottomlineBackground = XColors.Transparent,
-                  ColorPageNumberText = PdfOptions.ColorScheme.ColorMimeNo,
+                  ColorPageNumberText = ColorScheme.ColorMimeNo,
                   ColorImageHeadline = XColors.Black,
                   ColorFloorBackground = XColors.Transparent,
                   ColorFloorFrame = XColors.Black,
@@ -224,8 +224,8 @@ namespace ChoreoMasterMobile.Data {
                }
             },
             {
-               PdfOptions.ColorOption.Gray,
-               new PdfOptions.ColorScheme()
+               ColorOption.Gray,
+               new ColorScheme()
                {
                   ColorToplineCreditsText = XColors.DarkGray,
                   ColorToplineCreditsBackground = XColors.Transparent,
@@ -257,8 +257,8 @@ namespace ChoreoMasterMobile.Data {
                }
             },
             {
-               PdfOptions.ColorOption.Pink,
-               new PdfOptions.ColorScheme()
+               ColorOption.Pink,
+               new ColorScheme()
                {
                   ColorToplineCreditsText = XColors.White,
                   ColorToplineCreditsBackground = XColors.DeepPink,
@@ -291,8 +291,8 @@ namespace ChoreoMasterMobile.Data {
                }
             },
             {
-               PdfOptions.ColorOption.FeelingBlue,
-               new PdfOptions.ColorScheme()
+               ColorOption.FeelingBlue,
+               new ColorScheme()
                {
                   ColorToplineCreditsText = XColors.White,
                   ColorToplineCreditsBackground = XColors.DarkBlue,
@@ -325,8 +325,8 @@ namespace ChoreoMasterMobile.Data {
                }
             },
             {
-               PdfOptions.ColorOption.ImBlue,
-               new PdfOptions.ColorScheme()
+               ColorOption.ImBlue,
+               new ColorScheme()
                {
                   ColorToplineCreditsText = XColors.White,
                   ColorToplineCreditsBackground = XColors.SteelBlue,
@@ -371,16 +371,16 @@ namespace ChoreoMasterMobile.Data {
 
       public bool FloorGrid = true;
 
-      public PdfOptions.StepTextBoxOption StepTextBoxes = PdfOptions.StepTextBoxOption.After;
+      public StepTextBoxOption StepTextBoxes = StepTextBoxOption.After;
 
       //Position-Page
-      public PdfOptions.PositionOrders PositionsOrder = PdfOptions.PositionOrders.TopToBottom;
+      public PositionOrders PositionsOrder = PositionOrders.TopToBottom;
 
-      public PdfOptions.PositionFormat PositionFormatStringHorizontal =
-         PdfOptions.PositionFormat.HorizontalDirectionLowerCaseBack;
+      public PositionFormat PositionFormatStringHorizontal =
+         PositionFormat.HorizontalDirectionLowerCaseBack;
 
-      public PdfOptions.PositionFormat PositionFormatStringVertical =
-         PdfOptions.PositionFormat.VerticalDirectionLowerCaseBack;
+      public PositionFormat PositionFormatStringVertical =
+         PositionFormat.VerticalDirectionLowerCaseBack;
 
       public bool PositionColorizeGentleman = true;
       public bool PositionColorizeLady = true;
