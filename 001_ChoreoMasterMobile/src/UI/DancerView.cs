@@ -489,8 +489,7 @@ namespace ChoreoMasterMobile.UI {
                 },
                 false
             ));
-            PathGeometry geometry = new PathGeometry(figures);
-            return geometry;
+            return new PathGeometry(figures);
         }
 
         /// <summary>

@@ -256,8 +256,7 @@ namespace ChoreoMasterMobile.UI {
 		}
 
 		private IsolatedStorageScope GetIsoScope() {
-			IsolatedStorageScope scope = IsolatedStorageScope.User | IsolatedStorageScope.Assembly;
-			return scope;
+			return IsolatedStorageScope.User | IsolatedStorageScope.Assembly;
 		}
 
 #if !NO_AUDIO
